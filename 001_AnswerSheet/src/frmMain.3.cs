@@ -1,4 +1,3 @@
-using AnswerSheet.DataAccess;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -14,7 +14,6 @@ using ImageRecognition;
 using System.Runtime.InteropServices;
 
 using DWORD = System.UInt32;
-using DataGridColumnStyle;
 
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 

@@ -1,0 +1,60 @@
+using System;
+using System.Collections;
+using System.IO;
+using ImageRecognition;
+using Xunit;
+
+namespace AnswerSheet.Tests
+{
+    public class RecognitionTests
+    {
+        static readonly string CardFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AnswerCard/Standard.xml");
+
+        /// <summary>Runs ImageCard in the order frmMain.ShowResultImage uses, with the automatic threshold.</summary>
+        static ImageCard Recognize(clsAnswerCardAnalyzer p_Card, string p_File)
+        {
+            ImageCard card = new ImageCard(p_File, p_Card.RowCount, p_Card.ColCount, 0, 0, 0, 0,
+                new int[p_Card.RowCount], new int[p_Card.ColCount], 5, 20, p_Card.BlankPointMap, new ArrayList());
+            card.AnalyseBmpStream();
+            card.ColorToGray();
+            byte low = card.GetIterativeThreshold(ref card.intGrayDistribution, card.GrayAverage);
+            card.GrayToBlackWhite_ThreeValue(low, Convert.ToByte(low + (card.GrayAverage - low) * card.GrayAverage / 255));
+            Assert.True(card.ClearBlackMargin() && card.Transmute(ref card.byMap) && card.FindMaxRegion(), "frame not found");
+            Assert.True(card.GetFourVertexes() && card.Rotation(ref card.byMap, card.Inclination, true)
+                && card.Rotation(ref card.byShowMap, card.Inclination, false) && card.AdjustDirection()
+                && card.GetOutskirt() && card.GetResult());
+            return card;
+        }
+
+        [Fact]
+        public void DrawnSheetReadsBackItsMarks()
+        {
+            clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);
+            string file = Path.Combine(Path.GetTempPath(), "recognition-sheet.bmp");
+            SheetPainter.Paint(card, "20417AABCDABCDAB", file);
+            card.Analyze(Recognize(card, file).byResult);
+            Assert.Equal("20417AABCDABCDAB", card.GetResultID());
+        }
+
+        [Fact]
+        public void PageWithoutFrameIsRefused()
+        {
+            clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);
+            string file = Path.Combine(Path.GetTempPath(), "recognition-blank.bmp");
+            using (var bmp = new System.Drawing.Bitmap(640, 480, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+            using (var g = System.Drawing.Graphics.FromImage(bmp))
+            {
+                g.Clear(System.Drawing.Color.White);
+                g.FillEllipse(System.Drawing.Brushes.Black, 300, 200, 40, 30);
+                bmp.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+            }
+            ImageCard image = new ImageCard(file, card.RowCount, card.ColCount);
+            image.AnalyseBmpStream();
+            image.ColorToGray();
+            byte low = image.GetIterativeThreshold(ref image.intGrayDistribution, image.GrayAverage);
+            image.GrayToBlackWhite_ThreeValue(low, low);
+            Assert.True(image.ClearBlackMargin() && image.Transmute(ref image.byMap));
+            Assert.False(image.FindMaxRegion());
+        }
+    }
+}
