@@ -59,7 +59,7 @@ namespace AnswerSheet
         private clsDataAccess(ref AnswerSheetDataSet p_ds)
         {
             ds = p_ds;
-            strConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Windows.Forms.Application.StartupPath + "\\data\\AnswerSheet.mdb;Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER";
+            strConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Windows.Forms.Application.StartupPath + "/data/AnswerSheet.mdb;Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER";
 
 
             conn = new OleDbConnection(strConnectionString);
@@ -295,7 +295,7 @@ namespace AnswerSheet
                 da.Update(ds.Key.Select(null, null, DataViewRowState.ModifiedCurrent));
                 da.Update(ds.Key.Select(null, null, DataViewRowState.Added));
 
-                ds.Student.AcceptChanges();
+                ds.Key.AcceptChanges();
                 result = true;
             }
             catch(Exception)

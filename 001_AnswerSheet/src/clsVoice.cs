@@ -50,7 +50,7 @@ namespace AnswerSheet
         /// <param name="str"></param>
         public void Speak(string str)
         {
-            string file_name = Application.StartupPath + "\\wav\\" ;	//文件名
+            string file_name = Application.StartupPath + "/wav/" ;	//文件名
 
             if(_sex == EnumSex.Woman)
             {

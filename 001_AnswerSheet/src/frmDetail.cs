@@ -85,16 +85,16 @@ namespace AnswerSheet
 				cmdCancel.Visible = true;
 				cmdCancel.DialogResult = DialogResult.Cancel;
 				this.Text = "手工录入考卷";
-				picImage.Image = Image.FromFile(Application.StartupPath + "\\AnswerCard\\无答题卡.JPG");
+				picImage.Image = Image.FromFile(Application.StartupPath + "/AnswerCard/无答题卡.JPG");
 			}
 			else 
 			{
 				// The scanned card is looked for as "<student_no>.BMP" under the save path. If it
 				// is absent, the placeholder image is shown instead.
-				string strImageFileName = strSavePath + "\\" + drScoreBook["student_no"].ToString() +".BMP";
+				string strImageFileName = strSavePath + "/" + drScoreBook["student_no"].ToString() +".BMP";
 				if (System.IO.File.Exists(strImageFileName) == false) 
 				{
-					strImageFileName = Application.StartupPath + "\\AnswerCard\\无答题卡.JPG";
+					strImageFileName = Application.StartupPath + "/AnswerCard/无答题卡.JPG";
 				}
 				picImage.Image = Image.FromFile(strImageFileName);
 				cmdModify.Visible = true;
@@ -105,7 +105,7 @@ namespace AnswerSheet
 				cmdCancel.Visible = true;
 				cmdCancel.DialogResult = DialogResult.Cancel;
 				this.Text = "查看试卷详细情况";
-				picImage.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur");
+				picImage.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 				tipMain.SetToolTip(picImage, "单击鼠标，放大图像。");
 				picImage.Click += new EventHandler(picImage_Click);
 				picImage.MouseLeave += new EventHandler(picImage_MouseLeave);
@@ -456,7 +456,7 @@ namespace AnswerSheet
 
 		private void frmDetail_Load(object sender, System.EventArgs e)
 		{
-			hlpMain.HelpNamespace = Application.StartupPath +"\\AnswerSheet.chm";
+			hlpMain.HelpNamespace = Application.StartupPath +"/AnswerSheet.chm";
 			txtStudent_No.Focus();
 		}
 
@@ -637,14 +637,14 @@ namespace AnswerSheet
 			{
 				picImage.Location = new Point(0, 0);
 				picImage.Size = new Size(626, 456);
-				picImage.Cursor =new Cursor(Application.StartupPath + "\\ZoomOut.cur");
+				picImage.Cursor =new Cursor(Application.StartupPath + "/ZoomOut.cur");
 				tipMain.SetToolTip(picImage, "单击鼠标，缩小图像。");
 			}
 			else
 			{
 				picImage.Location = new Point(0, 216);
 				picImage.Size = new Size(320, 240);
-				picImage.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur");
+				picImage.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 				tipMain.SetToolTip(picImage, "单击鼠标，放大图像。");
 			}
 		}
@@ -656,7 +656,7 @@ namespace AnswerSheet
 			{
 				picImage.Location = new Point(0, 216);
 				picImage.Size = new Size(320, 240);
-				picImage.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur");
+				picImage.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 				tipMain.SetToolTip(picImage, "单击鼠标，放大图像。");
 			}
 		}

@@ -263,7 +263,7 @@ namespace AnswerSheet
             // Registered only if the code matches GetCode(strSN) and the SN and code also agree
             // with GetSN() and with the ini. Any mismatch restricts the app to manual input.
             DateTime dtmStart;
-            strFlgName = Application.StartupPath + @"\AnswerSheet.flg";
+            strFlgName = Application.StartupPath + @"/AnswerSheet.flg";
 
             //判断试用日期是否过期
             if (strRegisterCode == GetCode(strSN))
@@ -425,7 +425,7 @@ namespace AnswerSheet
             // timSplash fades the splash over 10 ticks and counts them in intSplashCount.
             intSplashCount = 0;	
 
-             myIniFile = new IniFile(Application.StartupPath + @"\AnswerSheet.ini");
+             myIniFile = new IniFile(Application.StartupPath + @"/AnswerSheet.ini");
 
             myRegistry = new ModifyRegistry();
 
@@ -437,7 +437,7 @@ namespace AnswerSheet
             Check();
 
 
-            hlpMain.HelpNamespace = Application.StartupPath + @"\AnswerSheet.chm";
+            hlpMain.HelpNamespace = Application.StartupPath + @"/AnswerSheet.chm";
 
             this.Text = strAppName;
 
@@ -615,9 +615,9 @@ namespace AnswerSheet
                 {
                     if (MessageBox.Show("您是第一次运行本软件，我们为您准备了演示教程，可以帮您快速掌握本软件的操作方法。\r\n\r\n现在，观看演示教程吗？", strAppName, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                     {
-                        if (File.Exists(Application.StartupPath + @"\DEMO.exe"))
+                        if (File.Exists(Application.StartupPath + @"/DEMO.exe"))
                         {
-                            System.Diagnostics.Process.Start(Application.StartupPath + @"\DEMO.exe");
+                            System.Diagnostics.Process.Start(Application.StartupPath + @"/DEMO.exe");
                         }
                     }
                 }
@@ -670,16 +670,16 @@ namespace AnswerSheet
         #region 显示用户界面如何操作的FLASH演示动画
         private void cmdShowDemo_Click(object sender, System.EventArgs e)
         {
-            if (File.Exists(Application.StartupPath + @"\DEMO.exe"))
+            if (File.Exists(Application.StartupPath + @"/DEMO.exe"))
             {
-                System.Diagnostics.Process.Start(Application.StartupPath + @"\DEMO.exe");
+                System.Diagnostics.Process.Start(Application.StartupPath + @"/DEMO.exe");
             }
         }
         #endregion
 
         private void cmdHelp_Click(object sender, System.EventArgs e)
         {
-            Help.ShowHelp(this, Application.StartupPath + @"\AnswerSheet.chm");            
+            Help.ShowHelp(this, Application.StartupPath + @"/AnswerSheet.chm");            
         }
 
         #region 第三步的相关处理

@@ -415,7 +415,7 @@ namespace AnswerSheet
         private void cmdOutputExcel_Click(object sender, EventArgs e)
         {
             System.Windows.Forms.DataGrid[] aryDataGrid ={dgdSort, dgdStatistics, dgdQuestion,dgdAnswerSheetList};
-            string strFileName = txtSavePath.Text + @"\统计分析结果.XLS";
+            string strFileName = txtSavePath.Text + @"/统计分析结果.XLS";
             frmDataGrid2Excel frmDg2Xls = new frmDataGrid2Excel(aryDataGrid, strFileName);
             frmDg2Xls.Convert();
         }
@@ -423,7 +423,7 @@ namespace AnswerSheet
         private void cmdOutputCsvFile_Click(object sender, EventArgs e)
         {
             System.Windows.Forms.DataGrid[] aryDataGrid ={dgdSort, dgdStatistics, dgdQuestion,dgdAnswerSheetList};
-            string strFileName = txtSavePath.Text + @"\统计分析结果.CSV";
+            string strFileName = txtSavePath.Text + @"/统计分析结果.CSV";
             DataGrid2CsvFile(aryDataGrid, strFileName);
         }
 
@@ -543,8 +543,8 @@ namespace AnswerSheet
             intBadImageNumber = 0;
             dtBadImage = CreateBadImageTable();
             BindingToBadImage();
-            picResult.ImageLocation = Application.StartupPath + @"\AnswerCard\" + cboAnswerCard.Text + ".JPG";
-            picResult.ErrorImage = Image.FromFile(Application.StartupPath + @"\AnswerCard\无答题卡.JPG");
+            picResult.ImageLocation = Application.StartupPath + @"/AnswerCard/" + cboAnswerCard.Text + ".JPG";
+            picResult.ErrorImage = Image.FromFile(Application.StartupPath + @"/AnswerCard/无答题卡.JPG");
             bleEnableAutoLoop = false;
             if (this.opmCurrentOperateMode == OperateMode.WebCamera)
             {
@@ -795,7 +795,7 @@ namespace AnswerSheet
             picMain.BringToFront();
             arySelectImageFiles = new ArrayList();
 
-            picMain.Image = Image.FromFile(Application.StartupPath + @"\AnswerCard\无答题卡.JPG");
+            picMain.Image = Image.FromFile(Application.StartupPath + @"/AnswerCard/无答题卡.JPG");
             cmdBeginAndPause.Enabled = false;
             txtInfo.Text = "\r\n请选择答题卡图像文件！\r\n";
 

@@ -102,7 +102,7 @@ namespace AnswerSheet
 			}
 			else
 			{
-				picMain.Image = Image.FromFile(Application.StartupPath + "\\AnswerCard\\无答题卡.JPG");
+				picMain.Image = Image.FromFile(Application.StartupPath + "/AnswerCard/无答题卡.JPG");
 				cmdCalibration.Enabled = false;
 
 				cmdBeginAndPause.Enabled = false;
@@ -133,7 +133,7 @@ namespace AnswerSheet
 			if (opmCurrentOperateMode == OperateMode.Camera)
 			{
 				CatchImageFromCamera();
-				imagePathAndName = txtSavePath.Text + "\\Current.BMP";
+				imagePathAndName = txtSavePath.Text + "/Current.BMP";
 				
 			}
 			else
@@ -349,7 +349,7 @@ namespace AnswerSheet
 				picResult.Location = new Point(364, -2);
 				picResult.Size = new Size(640, 480);
 				picResult.BringToFront();
-				picResult.Cursor = new Cursor(Application.StartupPath + "\\ZoomOut.cur");
+				picResult.Cursor = new Cursor(Application.StartupPath + "/ZoomOut.cur");
 				tipMain.SetToolTip(picResult, "单击鼠标，缩小图像。");
 			}
 			else
@@ -357,7 +357,7 @@ namespace AnswerSheet
 				picResult.Location = new Point(524, -2);
 				picResult.Size = new Size(480, 360);
 				picResult.SendToBack();
-				picResult.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur");
+				picResult.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 				tipMain.SetToolTip(picResult, "单击鼠标，放大图像。");
 			}
 		}
@@ -369,14 +369,14 @@ namespace AnswerSheet
 				picResult.Location = new Point(524, -2);
 				picResult.Size = new Size(480, 360);
 				picResult.SendToBack();
-				picResult.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur");
+				picResult.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 				tipMain.SetToolTip(picResult, "单击鼠标，放大图像。");
 			}
 		}
 
 		private void picResult_MouseEnter(object sender, System.EventArgs e)
 		{
-			picResult.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur");
+			picResult.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 			tipMain.SetToolTip(picResult, "单击鼠标，放大图像。");
 		}
 
@@ -577,11 +577,11 @@ namespace AnswerSheet
 
 							if (ignoreAllStudentNo)
 							{
-								bleSuccess = RecognitionAnswerSheet(txtSavePath.Text + "\\Current.BMP", false, false, true, true, true, true);
+								bleSuccess = RecognitionAnswerSheet(txtSavePath.Text + "/Current.BMP", false, false, true, true, true, true);
 							}
 							else
 							{
-								bleSuccess = RecognitionAnswerSheet(txtSavePath.Text + "\\Current.BMP", true, true, true, false, false, false);
+								bleSuccess = RecognitionAnswerSheet(txtSavePath.Text + "/Current.BMP", true, true, true, false, false, false);
 							}
 							
 							if (bleSuccess) 
@@ -638,7 +638,7 @@ namespace AnswerSheet
 			ds.AnswerSheet.Clear();
 
 			bool bleSuccess = true;
-			bleSuccess = RecognitionAnswerSheet(txtSavePath.Text + "\\Current.BMP", false, false, false, false, false, false);
+			bleSuccess = RecognitionAnswerSheet(txtSavePath.Text + "/Current.BMP", false, false, false, false, false, false);
 
 			if (bleSuccess) 
 			{
@@ -658,9 +658,9 @@ namespace AnswerSheet
 		{
 			// Current.BMP is deleted first, so a failed capture cannot leave the previous sheet
 			// behind to be graded again.
-			if (System.IO.File.Exists(txtSavePath.Text + "\\Current.BMP"))
+			if (System.IO.File.Exists(txtSavePath.Text + "/Current.BMP"))
 			{
-				System.IO.File.Delete(txtSavePath.Text + "\\Current.BMP");
+				System.IO.File.Delete(txtSavePath.Text + "/Current.BMP");
 			}
 
 			myWebCamera.CopyToClipBorad();
@@ -674,16 +674,16 @@ namespace AnswerSheet
 				
 				Bitmap bmpTemp = (Bitmap)((Bitmap)myImage).Clone(rec, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
-				bmpTemp.Save(txtSavePath.Text + "\\Current.BMP", System.Drawing.Imaging.ImageFormat.Bmp);
+				bmpTemp.Save(txtSavePath.Text + "/Current.BMP", System.Drawing.Imaging.ImageFormat.Bmp);
 
 				myImage = bmpTemp;				
 			}
 			else
 			{
-				myWebCamera.SaveToDIB(txtSavePath.Text + "\\Current.BMP");
+				myWebCamera.SaveToDIB(txtSavePath.Text + "/Current.BMP");
 			}
 
-			strFullCurrentFileName = txtSavePath.Text + "\\Current.BMP";
+			strFullCurrentFileName = txtSavePath.Text + "/Current.BMP";
 
 			return myImage;
 		}
@@ -802,7 +802,7 @@ namespace AnswerSheet
 			CatchImageFromCamera();
 			ds.AnswerSheet.Clear();
 
-			bool bleSuccess = RecognitionAnswerSheet(txtSavePath.Text + "\\Current.BMP", false, false, false, false, false, false);
+			bool bleSuccess = RecognitionAnswerSheet(txtSavePath.Text + "/Current.BMP", false, false, false, false, false, false);
 
 			if (bleSuccess)
 			{
@@ -897,7 +897,7 @@ namespace AnswerSheet
 			int intFileNum;
 
 			strPath = txtSavePath.Text;
-			strFileName = "\\Temp";
+			strFileName = "/Temp";
 			intFileNum = GetBadImageNumber();
 
 			strFileName = strPath + strFileName + intFileNum.ToString() + ".BMP";
@@ -910,7 +910,7 @@ namespace AnswerSheet
 			}
 			else
 			{
-				System.IO.File.Copy(Path.GetDirectoryName(strFullCurrentFileName) + "\\Temp.BMP", strFileName, true);
+				System.IO.File.Copy(Path.GetDirectoryName(strFullCurrentFileName) + "/Temp.BMP", strFileName, true);
 			}
 
 			FileInfo fileinfo = new FileInfo(strFileName);

@@ -98,8 +98,8 @@ namespace AnswerSheet
                                 // The old result image is named after the student number; it is
                                 // copied to a numbered Temp file so the overwritten card stays
                                 // listed among bad images unless p_IgnoreBadImage is set.
-                                string strOldRecordFile = txtSavePath.Text+@"\"+drRepeatStudent[i]["student_no"]+".BMP";
-                                string strNewRecordFile = txtSavePath.Text+@"\Temp"+GetBadImageNumber()+".BMP";
+                                string strOldRecordFile = txtSavePath.Text+@"/"+drRepeatStudent[i]["student_no"]+".BMP";
+                                string strNewRecordFile = txtSavePath.Text+@"/Temp"+GetBadImageNumber()+".BMP";
                                 if (System.IO.File.Exists(strOldRecordFile))
                                 {
                                     if (!p_IgnoreBadImage)
@@ -274,11 +274,11 @@ namespace AnswerSheet
             //复制当前图像到设置的保存目录下，并以该题卡判读出的Student_No为名
             if (Path.GetExtension(strFullCurrentFileName).ToUpper()==".BMP")
             {
-                File.Copy(strFullCurrentFileName, txtSavePath.Text + @"\" + strStudent_No + ".BMP", true);
+                File.Copy(strFullCurrentFileName, txtSavePath.Text + @"/" + strStudent_No + ".BMP", true);
             }
             else
             {
-                File.Copy(Path.GetDirectoryName(strFullCurrentFileName) + @"\Temp.BMP", txtSavePath.Text + @"\" + strStudent_No + ".BMP", true);
+                File.Copy(Path.GetDirectoryName(strFullCurrentFileName) + @"/Temp.BMP", txtSavePath.Text + @"/" + strStudent_No + ".BMP", true);
             }
             
             bleResult = true;
@@ -469,7 +469,7 @@ namespace AnswerSheet
             IEnumerator myEnumerator = arlTemp.GetEnumerator();
             while (myEnumerator.MoveNext())
             {
-                string strTempFileName = this.txtSavePath.Text + @"\" + dtBadImage.Rows[(int)myEnumerator.Current]["filename"].ToString();
+                string strTempFileName = this.txtSavePath.Text + @"/" + dtBadImage.Rows[(int)myEnumerator.Current]["filename"].ToString();
                 File.Delete(strTempFileName);
                 // The image file is deleted before its row leaves the list; a File.Delete error
                 // stops the loop with the rest of the rows kept.
@@ -510,7 +510,7 @@ namespace AnswerSheet
                 if (dgdBadImage.IsSelected(intI))
                 {
                     intSelectID=intI;
-                    string strTempFileName = this.txtSavePath.Text + @"\" + dtBadImage.Rows[intI]["filename"].ToString();
+                    string strTempFileName = this.txtSavePath.Text + @"/" + dtBadImage.Rows[intI]["filename"].ToString();
                     System.Diagnostics.Process.Start(strTempFileName);
                     break;
                 }
@@ -546,7 +546,7 @@ namespace AnswerSheet
 			IEnumerator myEnumerator = arlTemp.GetEnumerator();
 			while (myEnumerator.MoveNext())
 			{
-				string strTempFileName = this.txtSavePath.Text + @"\" + dtBadImage.Rows[(int)myEnumerator.Current]["filename"].ToString();
+				string strTempFileName = this.txtSavePath.Text + @"/" + dtBadImage.Rows[(int)myEnumerator.Current]["filename"].ToString();
 				// Each retried image is deleted and taken off the list whether or not it was
 				// recognised; a failed retry is expected to list the file again itself.
 				bool result = RecognitionAnswerSheet(strTempFileName,false,false,false,false,false,false);
@@ -681,7 +681,7 @@ namespace AnswerSheet
 			{
                 // The row is read through DefaultView by index again each time; removing rows from
                 // the highest index down keeps the lower indexes pointing at the same rows.
-                string strImageFile = this.txtSavePath.Text + @"\" + ds.ScoreBook.DefaultView[(int)myEnumerator.Current].Row["student_no"].ToString() + ".BMP";
+                string strImageFile = this.txtSavePath.Text + @"/" + ds.ScoreBook.DefaultView[(int)myEnumerator.Current].Row["student_no"].ToString() + ".BMP";
                 try
                 {
                     // A file still in use gives a warning only; the database record is deleted
@@ -977,7 +977,7 @@ namespace AnswerSheet
 					{
 						Application.DoEvents();
 					}
-					this.ShowResultImage(txtSavePath.Text + @"\Current.BMP");
+					this.ShowResultImage(txtSavePath.Text + @"/Current.BMP");
 					for (int i = 0; i < 1000; i++)
 					{
 						Application.DoEvents();
@@ -986,7 +986,7 @@ namespace AnswerSheet
 			}
 			if (!ckbRealTimeTest.Checked)
 			{
-				picResult.ImageLocation = Application.StartupPath + @"\AnswerCard\" + cboAnswerCard.Text + ".JPG";
+				picResult.ImageLocation = Application.StartupPath + @"/AnswerCard/" + cboAnswerCard.Text + ".JPG";
 				picPass.Visible = false;
 			}
 		}

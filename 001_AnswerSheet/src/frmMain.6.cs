@@ -41,7 +41,7 @@ namespace AnswerSheet
 			}
 
 			// 设置鼠标指针样式
-			picAnswerCard.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur");
+			picAnswerCard.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 
 			cboExamName.SelectAll();
 
@@ -73,7 +73,6 @@ namespace AnswerSheet
 				myAppendScore.Width = 160;
 				myAppendScore.Alignment=System.Windows.Forms.HorizontalAlignment.Right;
 				dtsStudent.GridColumnStyles.Add(myAppendScore);
-				dgdStudent.TableStyles.Add(dtsStudent);
 
 				this.myDataAccess.FillDataSet("Student", "");
 				// Stops the grid from showing an empty new-row line; rows are added only through
@@ -376,7 +375,7 @@ namespace AnswerSheet
 			this.bleEnableAutoCreateKeies = false;
 			if (this.cboExamName.SelectedIndex == 0)
 			{
-				this.txtSavePath.Text = Application.StartupPath + "\\Exam";
+				this.txtSavePath.Text = Application.StartupPath + "/Exam";
 				// The index is set to -1 twice in a row here.
 				this.cboAnswerCard.SelectedIndex = -1;
 				this.cboAnswerCard.SelectedIndex = -1;
@@ -463,10 +462,10 @@ namespace AnswerSheet
 		{
 			// The preview image file name is the card name. A missing image falls back to the
 			// placeholder and disables blank printing.
-			string strAnswerCardPath = Application.StartupPath + "\\AnswerCard\\" + this.cboAnswerCard.Text + ".JPG";
+			string strAnswerCardPath = Application.StartupPath + "/AnswerCard/" + this.cboAnswerCard.Text + ".JPG";
 			if (File.Exists(strAnswerCardPath) == false)
 			{
-				strAnswerCardPath = Application.StartupPath + "\\AnswerCard\\无答题卡.JPG";
+				strAnswerCardPath = Application.StartupPath + "/AnswerCard/无答题卡.JPG";
 				this.cmdPrintBlank.Enabled = false;
 			}
 			else
@@ -480,7 +479,7 @@ namespace AnswerSheet
 			/// 再次读写硬盘
 			if (this.cboAnswerCard.SelectedIndex >= 0)
 			{
-				strAnswerCardPath = Application.StartupPath + "\\AnswerCard\\" + this.cboAnswerCard.Text + ".xml";
+				strAnswerCardPath = Application.StartupPath + "/AnswerCard/" + this.cboAnswerCard.Text + ".xml";
 				myAnalyzer = new clsAnswerCardAnalyzer(strAnswerCardPath);
 				//用来记录每题的选项数
 				htQuestionOptionCount = new Hashtable();
@@ -595,6 +594,81 @@ namespace AnswerSheet
 			}
 		}
 
+		/// <summary>
+		/// 结束第一步：检查并保存考试、考生名册和标准答案
+		/// </summary>
+		/// <returns>全部保存成功时为true</returns>
+		private bool FirstStepEnd()
+		{
+			// 与各Validating事件相同的检查
+			CancelEventArgs myCancel = new CancelEventArgs();
+			this.cboExamName_Validating(this, myCancel);
+			if (myCancel.Cancel == false) this.txtSavePath_Validating(this, myCancel);
+			if (myCancel.Cancel == false) this.cboAnswerCard_Validating(this, myCancel);
+			if (myCancel.Cancel)
+			{
+				return false;
+			}
+
+			// 保存考试
+			bool bleReturnValue;
+			this.strCurrentExamName = this.cboExamName.Text;
+			if (this.intCurrentExamID == 0 && this.bleNewExamHaveSaved == false)
+			{
+				bleReturnValue = this.myDataAccess.InsertToExam(this.strCurrentExamName, (int)this.cboAnswerCard.SelectedValue, this.rdbIsAB.Checked, this.txtSavePath.Text);
+				this.myDataAccess.FillDataSet("Exam", "");
+				this.intCurrentExamID = (int)this.ds.Exam.Compute("MAX(exam_id)", "");
+				this.bleNewExamHaveSaved = true;
+				// 新考试的标准答案使用新的考试编号
+				foreach (DataRow myRow in this.ds.Key.Select(null, null, DataViewRowState.CurrentRows))
+				{
+					myRow["exam_id"] = this.intCurrentExamID;
+				}
+			}
+			else
+			{
+				bleReturnValue = this.myDataAccess.UpdateToExam(this.intCurrentExamID, this.strCurrentExamName, (int)this.cboAnswerCard.SelectedValue, this.rdbIsAB.Checked, this.txtSavePath.Text);
+			}
+
+			// 保存考生名册和标准答案
+			bleReturnValue = this.myDataAccess.UpdateToStudent() && bleReturnValue;
+			bleReturnValue = this.myDataAccess.UpdateToKey() && bleReturnValue;
+
+			// 阅卷方式
+			if (this.rdbWebCamera.Checked)
+			{
+				this.opmCurrentOperateMode = OperateMode.WebCamera;
+			}
+			else if (this.rdbDigitalCamera.Checked)
+			{
+				this.opmCurrentOperateMode = OperateMode.DigitalCamera;
+			}
+			else if (this.rdbScanner.Checked)
+			{
+				this.opmCurrentOperateMode = OperateMode.Scanner;
+			}
+			else
+			{
+				this.opmCurrentOperateMode = OperateMode.ManualInput;
+			}
+			this.GetRadioAnswerCardItems();
+			return bleReturnValue;
+		}
+
+		/// <summary>
+		/// 保存对考试资料的修改，进行第二步
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void cmdNextFirst_Click(object sender, System.EventArgs e)
+		{
+			if (this.FirstStepEnd())
+			{
+				bleIsClickButton = true;
+				tcMain.SelectedIndex = 1;
+			}
+		}
+
 		#endregion
 
 		#region 第二步：设置答题卡布局
@@ -679,7 +753,7 @@ namespace AnswerSheet
 			{
 				// 放大操作
 				picAnswerCard.Size = new Size(576, 432);
-				picAnswerCard.Cursor = new Cursor(Application.StartupPath + "\\ZoomOut.cur"); 
+				picAnswerCard.Cursor = new Cursor(Application.StartupPath + "/ZoomOut.cur"); 
 				tipMain.SetToolTip(picAnswerCard, "单击鼠标，缩小图像。");
 			}
 			else
@@ -687,7 +761,7 @@ namespace AnswerSheet
 				// 缩小操作
 				picAnswerCard.Location = new Point(104, 144);
 				picAnswerCard.Size = new Size(320, 240);
-				picAnswerCard.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur"); 
+				picAnswerCard.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur"); 
 				tipMain.SetToolTip(picAnswerCard, "单击鼠标，放大图像。");
 			}
 		}
@@ -706,7 +780,7 @@ namespace AnswerSheet
 				// 缩小操作
 				picAnswerCard.Location = new Point(104, 144);
 				picAnswerCard.Size = new Size(320, 240);
-				picAnswerCard.Cursor = new Cursor(Application.StartupPath + "\\ZoomIn.cur");
+				picAnswerCard.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 				tipMain.SetToolTip(picAnswerCard, "单击鼠标，放大图像。");
 			}
 		}
@@ -719,7 +793,7 @@ namespace AnswerSheet
 		private void cmdPrintBlank_Click(object sender, System.EventArgs e)
 		{
 			object missing = System.Reflection.Missing.Value;
-			string strFilePath = Application.StartupPath + "\\AnswerCard\\答题卡.XLS";
+			string strFilePath = Application.StartupPath + "/AnswerCard/答题卡.XLS";
 
             Microsoft.Office.Interop.Excel.Application app = new Microsoft.Office.Interop.Excel.ApplicationClass();
             Microsoft.Office.Interop.Excel.Workbook book = app.Workbooks.Open(strFilePath,

@@ -181,6 +181,10 @@ namespace AnswerSheet
         public string strAppName;
         public IniFile myIniFile;
         public ModifyRegistry  myRegistry;
+        private string strSN;
+        private string strRegisterCode;
+        private bool IsRegistered;
+        public int intLastDays;
         private Timer timSplash;
         private Button cmdDeleteExam;
         private TabControl tabControl1;

@@ -33,11 +33,11 @@ namespace AnswerSheet
 			{
 				if (strVerName == "FREE")
 				{
-					this.BackgroundImage=Image.FromFile(Application.StartupPath+"\\splash_free.bmp");
+					this.BackgroundImage=Image.FromFile(Application.StartupPath+"/splash_free.bmp");
 				}
 				else
 				{
-					this.BackgroundImage=Image.FromFile(Application.StartupPath+"\\splash_professional.bmp");
+					this.BackgroundImage=Image.FromFile(Application.StartupPath+"/splash_professional.bmp");
 				}
 			}
 			catch(Exception)

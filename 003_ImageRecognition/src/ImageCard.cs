@@ -322,13 +322,13 @@ namespace ImageRecognition
 						break;
 					case ".JPG":
 					case ".TIF":
-						// JPG and TIF are first re-saved as a BMP file in the working directory,
+						// JPG and TIF are first re-saved as Temp.BMP beside the source image,
 						// so only one BMP parser is needed.
 						Image image=Image.FromFile(p_FileName,true);
-						fsMain=new FileStream("temp.bmp",FileMode.OpenOrCreate,FileAccess.Write);
+						fsMain=new FileStream(fiFile.DirectoryName+"/Temp.BMP",FileMode.OpenOrCreate,FileAccess.Write);
 						image.Save(fsMain,ImageFormat.Bmp);
 						fsMain.Close();
-						fsMain=new FileStream("Temp.BMP",FileMode.Open,FileAccess.Read);
+						fsMain=new FileStream(fiFile.DirectoryName+"/Temp.BMP",FileMode.Open,FileAccess.Read);
 						break;
 					default:
 						ThrowImageCardException("不能识别除BMP、JPG、TIF之外的图像文件！");

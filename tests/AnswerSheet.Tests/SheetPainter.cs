@@ -2,8 +2,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using AnswerSheet;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace AnswerSheet.Tests
 {
     /// <summary>
