@@ -651,7 +651,6 @@ namespace AnswerSheet
 			{
 				this.opmCurrentOperateMode = OperateMode.ManualInput;
 			}
-			this.GetRadioAnswerCardItems();
 			return bleReturnValue;
 		}
 
@@ -664,6 +663,7 @@ namespace AnswerSheet
 		{
 			if (this.FirstStepEnd())
 			{
+				this.GetRadioAnswerCardItems();
 				bleIsClickButton = true;
 				tcMain.SelectedIndex = 1;
 			}
