@@ -369,7 +369,10 @@ namespace AnswerSheet
 			
 			// For the "new exam" entry the ID is 0, so the key table is filled with whatever rows
 			// carry exam_id 0.
+			// Mono's DataGrid breaks on the reset a fill raises, so the grid is unbound meanwhile.
+			this.dgdKey.DataSource = null;
 			this.myDataAccess.FillDataSet("Key", " WHERE exam_id = " + this.intCurrentExamID.ToString());
+			this.dgdKey.DataSource = this.ds.Key.DefaultView;
 
 			// 使自动设置答案功能暂时失效
 			this.bleEnableAutoCreateKeies = false;
@@ -834,8 +837,12 @@ namespace AnswerSheet
 				MessageBox.Show("准考证号已到最大编号，不能再继续增加！", "注意：", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
+			// Mono's DataGrid breaks when a row is added to its empty view, so the grid is unbound
+			// for the first row.
+			if (this.ds.Student.DefaultView.Count == 0) this.dgdStudent.DataSource = null;
 			// Values follow the table's column order: student_no, student_name, append_score.
 			this.ds.Student.Rows.Add(new object[] { strNextNo, "姓名", 0 });
+			this.dgdStudent.DataSource = this.ds.Student.DefaultView;
 			// Moves the cursor to the last row index of the table.
 			DataGridCell myCell = new DataGridCell(this.ds.Student.Rows.Count - 1, 0);
 			dgdStudent.CurrentCell = myCell;
@@ -925,6 +932,7 @@ namespace AnswerSheet
 		/// <param name="e"></param>
 		private void cmdPlasterStudent_Click(object sender, System.EventArgs e)
 		{
+			this.dgdStudent.DataSource = null;
 			try
 			{
 				IDataObject myData = Clipboard.GetDataObject();
@@ -957,6 +965,7 @@ namespace AnswerSheet
 				// 检查复制的名册格式是否正确
 				MessageBox.Show("粘贴考生名册时出错！\r\n请检查复制的考生名册格式是否正确？准考证号是否重复？", "警告：", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
+			this.dgdStudent.DataSource = ds.Student.DefaultView;
 		}
 
 		/// <summary>
@@ -1016,6 +1025,7 @@ namespace AnswerSheet
 			bool bleReturnValue = false;
 			string strReadLine;
 			string[] aryInput = new string[3];
+			this.dgdStudent.DataSource = null;
 			try
 			{
 				// Reads with the system code page unless the file starts with a byte order mark.
@@ -1041,6 +1051,7 @@ namespace AnswerSheet
 				// 检查复制的名册格式是否正确
 				MessageBox.Show("从" + p_File + "导入考生名册数据时出错！\r\n\r\n请检查文件格式是否正确？准考证号是否重复?", "警告：", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
+			this.dgdStudent.DataSource = ds.Student.DefaultView;
 			return bleReturnValue;
 		}
 

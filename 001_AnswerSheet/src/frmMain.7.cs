@@ -88,6 +88,9 @@ namespace AnswerSheet
 				// The handler is detached while adding rows. Otherwise every option column written
 				// by FromKeyToOption would fire validation and key rebuilding again.
 				ds.Key.ColumnChanging-=new System.Data.DataColumnChangeEventHandler(OnKeyColumnChanging);
+				// Mono's DataGrid breaks when a row is added to its empty view, so the grid is
+				// unbound while rows are added.
+				this.dgdKey.DataSource=null;
 				for(int i=0;i<alWantingKeyRows.Count;i++)
 				{
 					ds.Key.NewKeyRow();
@@ -100,6 +103,7 @@ namespace AnswerSheet
 					ds.Key.Rows.Add(new object[] {this.intCurrentExamID,strType,intNo,0,"",fltScore});
 					FromKeyToOption(ds.Key[ds.Key.Count-1],"");
 				}
+				this.dgdKey.DataSource=ds.Key.DefaultView;
 				ds.Key.ColumnChanging+=new System.Data.DataColumnChangeEventHandler(OnKeyColumnChanging);
 			}
 			DisplayTotalScore();
@@ -335,6 +339,7 @@ namespace AnswerSheet
 			Regex KeyTab=new Regex(@"\s");
 			string[] areas=new string[intAreaNo];
 			string[] newAreas=new string[6];
+			this.dgdKey.DataSource=null;
 			try
 			{
 				using(StreamReader sr=new StreamReader(p_File,System.Text.Encoding.Default,true))
@@ -362,6 +367,7 @@ namespace AnswerSheet
 			{
 				MessageBox.Show ("从" + p_File + "导入标准答案时出错！\r\n\r\n请检查题号是否重复?格式是否正确?是否分AB卷?","警告：",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 			}
+			this.dgdKey.DataSource=ds.Key.DefaultView;
 			// This runs even after a failed import, so the table is always padded to the card's
 			// question list.
 			AutoCreateKeies();
@@ -377,6 +383,7 @@ namespace AnswerSheet
 		{
 			string strKeyData;
 			this.DeleteAllKeies();
+			this.dgdKey.DataSource=null;
 			try 
 			{
 				IDataObject d=Clipboard.GetDataObject();
@@ -414,6 +421,7 @@ namespace AnswerSheet
 			{
 				MessageBox.Show ("粘贴时出现错误！\r\n请检查复制的标准答案格式是否正确？题号是否重复？","警告：",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 			}
+			this.dgdKey.DataSource=ds.Key.DefaultView;
 			AutoCreateKeies();
 		}
 
