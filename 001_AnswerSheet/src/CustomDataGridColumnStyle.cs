@@ -266,17 +266,17 @@ namespace CustomDataGridColumnStyle
         }
 
         /// <summary>
-        /// 画单元格：DBNull 单元格只画背景和网格线，显示为空白
+        /// 画单元格：按单元格的值画勾选框（Mono 的基类把第 0 行当作正在编辑的行，总画成未勾选）；
+        /// DBNull 单元格只画背景和网格线，显示为空白
         /// </summary>
         protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)
         {
+            g.FillRectangle(backBrush, bounds);
             if (!IsNullCell(source, rowNum))
             {
-                base.Paint(g, bounds, source, rowNum, backBrush, foreBrush, alignToRight);
-                return;
+                ControlPaint.DrawCheckBox(g, new Rectangle(bounds.X + (bounds.Width - 13) / 2, bounds.Y + (bounds.Height - 13) / 2, 13, 13),
+                    object.Equals(GetColumnValueAtRow(source, rowNum), this.TrueValue) ? ButtonState.Checked : ButtonState.Normal);
             }
-
-            g.FillRectangle(backBrush, bounds);
             if (this.DataGridTableStyle != null && this.DataGridTableStyle.GridLineStyle == DataGridLineStyle.Solid)
             {
                 using (Pen penLine = new Pen(this.DataGridTableStyle.GridLineColor))
