@@ -938,7 +938,8 @@ namespace AnswerSheet
 				IDataObject myData = Clipboard.GetDataObject();
 				if (myData.GetDataPresent(DataFormats.Text))
 				{
-					string strText = (string) myData.GetData(DataFormats.Text);
+					// Unicode text keeps Chinese names; Mono hands the Text format over as Latin-1.
+					string strText = (string) myData.GetData(DataFormats.UnicodeText);
 					StringReader myStringReader = new StringReader(strText);
 					string[] aryInput = new string[3];
 					string strReadLine = "";
