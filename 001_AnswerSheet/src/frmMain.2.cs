@@ -632,7 +632,12 @@ namespace AnswerSheet
 
         private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Exit();
+            // Application.Exit in Exit raises FormClosing again, and Mono does not stop that
+            // re-entry: calling Exit once more would recurse until the stack overflows.
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+            {
+                Exit();
+            }
         }
         #endregion
 

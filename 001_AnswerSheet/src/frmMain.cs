@@ -376,8 +376,12 @@ namespace AnswerSheet
         {
             // The form leaves the viewer chain before the handle is torn down. Without this, the
             // chain would keep pointing at a dead window and clipboard notifications to later
-            // viewers would be broken. It runs for both disposing and finalizer paths.
-            ChangeClipboardChain(this.Handle, nextClipboardViewer);
+            // viewers would be broken. Mono's Application.Exit disposes a closed form a second
+            // time, when the handle is gone and reading Handle would throw.
+            if (this.IsHandleCreated)
+            {
+                ChangeClipboardChain(this.Handle, nextClipboardViewer);
+            }
             // Managed components are released only on an explicit Dispose. The finalizer path must
             // not touch other managed objects.
             if (disposing && components != null)
