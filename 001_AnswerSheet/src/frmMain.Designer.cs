@@ -1853,7 +1853,7 @@ namespace AnswerSheet
             // 
             this.lblAbsenteeCount.Location = new System.Drawing.Point(103, 67);
             this.lblAbsenteeCount.Name = "lblAbsenteeCount";
-            this.lblAbsenteeCount.Size = new System.Drawing.Size(23, 14);
+            this.lblAbsenteeCount.Size = new System.Drawing.Size(23, 16);
             this.lblAbsenteeCount.TabIndex = 15;
             this.lblAbsenteeCount.Text = "999";
             this.lblAbsenteeCount.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
