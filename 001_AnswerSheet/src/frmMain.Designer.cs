@@ -322,7 +322,7 @@ namespace AnswerSheet
             this.cmdPrintBlank.Location = new System.Drawing.Point(369, 104);
             this.cmdPrintBlank.Name = "cmdPrintBlank";
             this.hlpMain.SetShowHelp(this.cmdPrintBlank, true);
-            this.cmdPrintBlank.Size = new System.Drawing.Size(55, 20);
+            this.cmdPrintBlank.Size = new System.Drawing.Size(55, 23);
             this.cmdPrintBlank.TabIndex = 11;
             this.cmdPrintBlank.Text = "打印(&P)";
             this.tipMain.SetToolTip(this.cmdPrintBlank, "打印空白答题卡");

@@ -62,6 +62,19 @@ namespace AnswerSheet.Tests
             return view.Cast<DataRowView>().Select(r => string.Join(",", p_Columns.Select(c => r[c].ToString()))).ToArray();
         }
 
+        /// <summary>Whether the control, drawn as the window draws it, shows its text (dark pixels inside its border).</summary>
+        static bool Ink(Control p_Control)
+        {
+            using (var bmp = new Bitmap(p_Control.Width, p_Control.Height))
+            {
+                p_Control.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+                for (int x = 4; x < bmp.Width - 4; x++)
+                    for (int y = 4; y < bmp.Height - 4; y++)
+                        if (bmp.GetPixel(x, y).GetBrightness() < .4) return true;
+                return false;
+            }
+        }
+
         [Fact]
         public void RankingByTotalWithAbsenteesAndClasses()
         {
@@ -70,11 +83,7 @@ namespace AnswerSheet.Tests
                 Assert.Equal(new[] { "20401,100,1", "20403,90,2", "20511,90,3", "20402,60,4" }, Rows(p, "dgdSort", "student_no", "total_score", "order"));
                 Label count = p.Get<Label>("lblAbsenteeCount");
                 Assert.Equal("2", count.Text);
-                using (var bmp = new Bitmap(count.Width, count.Height))
-                {
-                    count.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
-                    Assert.Contains(Enumerable.Range(0, bmp.Width).SelectMany(x => Enumerable.Range(0, bmp.Height).Select(y => bmp.GetPixel(x, y))), c => c.GetBrightness() < .5);
-                }
+                Assert.True(Ink(count));
 
                 p.Set("chkContainAbsentee", "Checked", true);
                 Assert.Equal(new[] { "20401,100,1", "20403,90,2", "20511,90,3", "20402,60,4", "20404,缺考,5", "20512,缺考,6" }, Rows(p, "dgdSort", "student_no", "score", "order"));
@@ -160,7 +169,9 @@ namespace AnswerSheet.Tests
             using (var p = new ProgramHost())
             {
                 p.Get<ComboBox>("cboAnswerCard").SelectedIndex = 0;
-                Assert.True(p.Get<Button>("cmdPrintBlank").Enabled);
+                Button print = p.Get<Button>("cmdPrintBlank");
+                Assert.True(print.Enabled);
+                Assert.True(Ink(print));
                 p.Click("cmdPrintBlank_Click");
                 Assert.Empty(p.Dialogs.Texts);
             }
