@@ -172,8 +172,9 @@ namespace AnswerSheet.Tests
                 Button print = p.Get<Button>("cmdPrintBlank");
                 Assert.True(print.Enabled);
                 Assert.True(Ink(print));
+                int messages = p.Dialogs.Texts.Count;
                 p.Click("cmdPrintBlank_Click");
-                Assert.Empty(p.Dialogs.Texts);
+                Assert.Equal(messages, p.Dialogs.Texts.Count);
             }
         }
 
