@@ -290,6 +290,8 @@ namespace AnswerSheet
         {
             SetScoreBookTableStyle();
             DataView dvView = ds.ScoreBook.DefaultView;
+            // Rebinding makes Mono's DataGrid rebuild its rows after SecondStepBegin refills the table.
+            dgdScoreBook.DataSource = null;
             dgdScoreBook.DataSource = dvView;
             ChangeScoreBookButtonState();
  
@@ -633,6 +635,8 @@ namespace AnswerSheet
 					// detail rows.
 					if (DialogResult.OK == myfrmDetail.ShowDialog())
 					{
+						// A bound text box leaves the row in edit; the update sends only modified rows.
+						MyScoreBookRow.EndEdit();
 						myDataAccess.UpdateToScoreBookAndAnswerSheet();
 					}
 					else
@@ -738,6 +742,8 @@ namespace AnswerSheet
 			}
 			else
 			{
+				// The bound text boxes leave the row in edit; the insert sends its current values.
+				NewScoreBookRow.EndEdit();
 				myDataAccess.InsertToScoreBookAndAnswerSheet();
 			}
 
