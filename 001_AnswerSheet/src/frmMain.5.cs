@@ -486,6 +486,9 @@ namespace AnswerSheet
 		/// </summary>
 		private void ChangeBadImageButtonState()
 		{
+			// Rebinding shows the rows: Mono's DataGrid misses the first row added to an empty list.
+			dgdBadImage.DataSource = null;
+			dgdBadImage.DataSource = dtBadImage;
 			if (dtBadImage.Rows.Count>0)
 			{
 				cmdDeleteImage.Enabled = true;

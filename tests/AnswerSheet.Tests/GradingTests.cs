@@ -213,11 +213,13 @@ namespace AnswerSheet.Tests
             using (var program = Start("rdbDigitalCamera"))
             {
                 program.Dialogs.Answer = DialogResult.No;
-                Grade(program, "20417AABCDABCDAB", "20417ADDDDDDDDDD", "");
+                Grade(program, "20417AABCDABCDAB", "20417ADDDDDDDDDD");
                 Assert.Equal("20417 Li A 100+0=100;", Rows(program));
                 DataTable bad = program.Get<DataTable>("dtBadImage");
                 Assert.Equal("与20417.BMP的准考证号重复", bad.Rows[0][1]);
                 DataGrid grid = program.Get<DataGrid>("dgdBadImage");
+                grid.GetCellBounds(0, 0);
+                Grade(program, "");
 
                 grid.Select(0);
                 program.Click("cmdDeleteImage_Click");
