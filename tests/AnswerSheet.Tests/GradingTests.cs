@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.IO;
@@ -18,7 +19,7 @@ namespace AnswerSheet.Tests
         {
             if (Directory.Exists(Save)) Directory.Delete(Save, true);
             Directory.CreateDirectory(Save);
-            var program = new ProgramHost(new System.Collections.Generic.Dictionary<string, object>());
+            var program = new ProgramHost(new Dictionary<string, object>());
             program.Set("cboExamName", "Text", "Midterm");
             program.Set("txtSavePath", "Text", Save);
             program.Set("cboAnswerCard", "SelectedIndex", 0);
@@ -37,7 +38,7 @@ namespace AnswerSheet.Tests
 
         /// <summary>
         /// Draws a sheet in Save: "20417AABCDABCDAB" (see SheetPainter) as a BMP, with ".JPG" as a JPG,
-        /// "" as a page with a blot and no frame; p_Gray lightens the black to gray 155.
+        /// "" as a page with a blot and no frame; p_Gray lightens the black to gray 100.
         /// </summary>
         static string Draw(ProgramHost p_Program, string p_Sheet, string p_File, bool p_Gray = false)
         {
@@ -101,14 +102,15 @@ namespace AnswerSheet.Tests
         [Fact]
         public void BackAndNextKeepTheScoreBook()
         {
+            // Graded one day; the next day the program starts on the same database and opens the exam.
             string db = ProgramHost.Folder + "/data/AnswerSheet.mdb";
             using (var program = Start("rdbScanner"))
             {
                 Grade(program, "20417AABCDABCDAB");
                 File.Copy(db, db + ".keep", true);
             }
-            File.Copy(db + ".keep", db, true);
-            using (var program = new ProgramHost(new System.Collections.Generic.Dictionary<string, object>(), false))
+            File.Move(db + ".keep", db);
+            using (var program = new ProgramHost(new Dictionary<string, object>(), false))
             {
                 program.Set("cboExamName", "SelectedIndex", 1);
                 program.Set("rdbScanner", "Checked", true);
@@ -118,7 +120,7 @@ namespace AnswerSheet.Tests
                 Assert.Equal(0, program.Get<TabControl>("tcMain").SelectedIndex);
                 program.Click("cmdNextFirst_Click");
                 Assert.Equal("20417 Li A 100+0=100;", Rows(program));
-                program.Get<DataGrid>("dgdScoreBook").GetCellBounds(0, 0);
+                program.Get<DataGrid>("dgdScoreBook").GetCellBounds(0, 0); // the grid shows the row
                 program.Click("cmdNextSecond_Click");
                 Assert.Equal(2, program.Get<TabControl>("tcMain").SelectedIndex);
             }
@@ -218,7 +220,7 @@ namespace AnswerSheet.Tests
                 DataTable bad = program.Get<DataTable>("dtBadImage");
                 Assert.Equal("与20417.BMP的准考证号重复", bad.Rows[0][1]);
                 DataGrid grid = program.Get<DataGrid>("dgdBadImage");
-                grid.GetCellBounds(0, 0);
+                grid.GetCellBounds(0, 0); // the list shows the row
                 Grade(program, "");
 
                 grid.Select(0);
