@@ -42,7 +42,9 @@ namespace AnswerSheet.Tests
                 foreach (var pair in p_Registry ?? registry) key.SetValue(pair.Key, pair.Value);
             }
             if (p_FreshDatabase) File.Delete(Folder + "/data/AnswerSheet.mdb");
+            // The program's singletons live as long as its process: each start gets new ones.
             typeof(clsDataAccess).GetField("_Instance", Any).SetValue(null, null);
+            typeof(frmBecloud).GetField("self", Any).SetValue(null, null);
             Form = new frmMain();
             Form.Show();
             Set("timSplash", "Enabled", false);
