@@ -20,33 +20,16 @@ namespace AnswerSheet.Tests
         /// <summary>Step 1 as a user fills it (card Standard, key ABCDABCDAB at 10 each, input 摄像头), then 下一步.</summary>
         static void Enter(ProgramHost p_Program, string p_Picture)
         {
-            if (Directory.Exists(Save)) Directory.Delete(Save, true);
-            Directory.CreateDirectory(Save);
             Environment.SetEnvironmentVariable(WebCamera.ImageVariable, p_Picture);
-            p_Program.Set("cboExamName", "Text", "摄像头考试");
-            p_Program.Set("cboAnswerCard", "SelectedIndex", 0);
-            p_Program.Set("txtSavePath", "Text", Save);
-            foreach (DataRow key in p_Program.Data.Key.Rows)
-            {
-                key["question_key"] = "ABCDABCDAB".Substring((short)key["question_no"] - 1, 1);
-                key["question_score"] = 10f;
-            }
-            p_Program.Set("rdbWebCamera", "Checked", true);
-            p_Program.Click("cmdNextFirst_Click");
+            p_Program.EnterExam("摄像头考试", Save, "rdbWebCamera", false);
             Application.DoEvents();
         }
 
         /// <summary>Draws the camera's picture: p_Values as SheetPainter takes it, or null for a page with no frame.</summary>
         static void Show(string p_Values)
         {
-            if (p_Values != null) { SheetPainter.Paint(new clsAnswerCardAnalyzer(ProgramHost.Folder + "/AnswerCard/Standard.xml"), p_Values, Picture); return; }
-            using (Bitmap bmp = new Bitmap(640, 480))
-            using (Graphics g = Graphics.FromImage(bmp))
-            {
-                g.Clear(Color.White);
-                g.FillEllipse(Brushes.Black, 300, 200, 40, 30);
-                bmp.Save(Picture, System.Drawing.Imaging.ImageFormat.Bmp);
-            }
+            if (p_Values != null) SheetPainter.Paint(new clsAnswerCardAnalyzer(ProgramHost.Folder + "/AnswerCard/Standard.xml"), p_Values, Picture);
+            else SheetPainter.PaintWithoutFrame(Picture);
         }
 
         /// <summary>Runs p_Start, then pumps messages until p_Done holds (checked by a timer, so also inside the

@@ -6,6 +6,7 @@ using System.Data.Common;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
+using static AnswerSheet.Tests.ProgramHost;
 
 namespace AnswerSheet.Tests
 {
@@ -17,21 +18,8 @@ namespace AnswerSheet.Tests
         /// <summary>Step 1 as a user does it (exam, card, roster 20417 +0 / 20418 +5, key ABCDABCDAB at 10 each, mode), then 下一步.</summary>
         static ProgramHost Start(string p_Mode)
         {
-            if (Directory.Exists(Save)) Directory.Delete(Save, true);
-            Directory.CreateDirectory(Save);
             var program = new ProgramHost(new Dictionary<string, object>());
-            program.Set("cboExamName", "Text", "Midterm");
-            program.Set("txtSavePath", "Text", Save);
-            program.Set("cboAnswerCard", "SelectedIndex", 0);
-            File.WriteAllText(Save + "/roster.txt", "20417 Li 0\n20418 Han 5\n");
-            program.Call("ImportStudentFromFile", Save + "/roster.txt");
-            foreach (DataRow key in program.Data.Key.Rows)
-            {
-                key["question_key"] = Key[(short)key["question_no"] - 1].ToString();
-                key["question_score"] = 10f;
-            }
-            program.Set(p_Mode, "Checked", true);
-            program.Click("cmdNextFirst_Click");
+            program.EnterExam("Midterm", Save, p_Mode, false, "20417 Li 0", "20418 Han 5");
             Assert.Equal(1, program.Get<TabControl>("tcMain").SelectedIndex);
             return program;
         }
@@ -43,17 +31,13 @@ namespace AnswerSheet.Tests
         static string Draw(ProgramHost p_Program, string p_Sheet, string p_File, bool p_Gray = false)
         {
             string bmp = Save + "/" + Path.GetFileNameWithoutExtension(p_File) + ".BMP", file = Save + "/" + p_File;
-            SheetPainter.Paint(p_Program.Get<clsAnswerCardAnalyzer>("myAnalyzer"), p_Sheet.Replace(".JPG", ""), bmp);
+            if (p_Sheet == "") SheetPainter.PaintWithoutFrame(bmp);
+            else SheetPainter.Paint(p_Program.Get<clsAnswerCardAnalyzer>("myAnalyzer"), p_Sheet.Replace(".JPG", ""), bmp);
             using (var image = new System.Drawing.Bitmap(bmp))
             {
                 using (var g = System.Drawing.Graphics.FromImage(image))
                     if (p_Gray)
                         g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(100, 255, 255, 255)), 0, 0, 640, 480);
-                    else if (p_Sheet == "")
-                    {
-                        g.Clear(System.Drawing.Color.White);
-                        g.FillEllipse(System.Drawing.Brushes.Black, 300, 200, 40, 30);
-                    }
                 image.Save(file + ".tmp", p_Sheet.EndsWith(".JPG") ? System.Drawing.Imaging.ImageFormat.Jpeg : System.Drawing.Imaging.ImageFormat.Bmp);
             }
             File.Delete(bmp);
@@ -70,13 +54,6 @@ namespace AnswerSheet.Tests
                 files.Add(Draw(p_Program, p_Sheets[i], "sheet" + i + (p_Sheets[i].EndsWith(".JPG") ? ".JPG" : ".BMP")));
             p_Program.Click("cmdBeginAndPause_Click");
         }
-
-        static System.Reflection.FieldInfo FieldOf(object p_Object, string p_Name)
-        {
-            return p_Object.GetType().GetField(p_Name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        }
-
-        static T Field<T>(object p_Object, string p_Name) { return (T)FieldOf(p_Object, p_Name).GetValue(p_Object); }
 
         static string Db(string p_Sql)
         {

@@ -62,13 +62,46 @@ namespace AnswerSheet.Tests
             return values;
         }
 
+        /// <summary>A field of one of the program's objects (a form's control, a value).</summary>
+        public static FieldInfo FieldOf(object p_Object, string p_Field) { return p_Object.GetType().GetField(p_Field, Any); }
+
+        public static T Field<T>(object p_Object, string p_Field) { return (T)FieldOf(p_Object, p_Field).GetValue(p_Object); }
+
         /// <summary>A field of frmMain (a control, a value).</summary>
-        public T Get<T>(string p_Field) { return (T)typeof(frmMain).GetField(p_Field, Any).GetValue(Form); }
+        public T Get<T>(string p_Field) { return Field<T>(Form, p_Field); }
 
         public void Set(string p_Control, string p_Property, object p_Value)
         {
-            object control = typeof(frmMain).GetField(p_Control, Any).GetValue(Form);
+            object control = Get<object>(p_Control);
             control.GetType().GetProperty(p_Property).SetValue(control, p_Value, null);
+        }
+
+        /// <summary>
+        /// Step 1 as a user fills it, then 下一步: exam p_Name, save folder p_Save (emptied first),
+        /// card Standard, A/B papers or not, the roster lines imported from a file, keys A: ABCDABCDAB
+        /// and B: BCDABCDABC at 10 points each typed into the key rows, input mode p_Mode (a radio button).
+        /// </summary>
+        public void EnterExam(string p_Name, string p_Save, string p_Mode, bool p_AB, params string[] p_Roster)
+        {
+            if (Directory.Exists(p_Save)) Directory.Delete(p_Save, true);
+            Directory.CreateDirectory(p_Save);
+            Set("cboExamName", "Text", p_Name);
+            Set("txtSavePath", "Text", p_Save);
+            Set("cboAnswerCard", "SelectedIndex", 0);
+            Set("rdbIsAB", "Checked", p_AB);
+            if (p_Roster.Length > 0)
+            {
+                string roster = Path.Combine(Path.GetTempPath(), "exam-roster.txt");
+                File.WriteAllLines(roster, p_Roster);
+                Call("ImportStudentFromFile", roster);
+            }
+            foreach (System.Data.DataRow key in Data.Key.Rows)
+            {
+                key["question_key"] = "ABCD"[((short)key["question_no"] + ((string)key["answersheet_type"] == "B" ? 0 : -1)) % 4].ToString();
+                key["question_score"] = 10f;
+            }
+            Set(p_Mode, "Checked", true);
+            Click("cmdNextFirst_Click");
         }
 
         /// <summary>Calls a method of frmMain, e.g. a button's Click handler.</summary>

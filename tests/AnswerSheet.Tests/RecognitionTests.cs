@@ -41,13 +41,7 @@ namespace AnswerSheet.Tests
         {
             clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);
             string file = Path.Combine(Path.GetTempPath(), "recognition-blank.bmp");
-            using (var bmp = new System.Drawing.Bitmap(640, 480, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
-            using (var g = System.Drawing.Graphics.FromImage(bmp))
-            {
-                g.Clear(System.Drawing.Color.White);
-                g.FillEllipse(System.Drawing.Brushes.Black, 300, 200, 40, 30);
-                bmp.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
-            }
+            SheetPainter.PaintWithoutFrame(file);
             ImageCard image = new ImageCard(file, card.RowCount, card.ColCount);
             image.AnalyseBmpStream();
             image.ColorToGray();

@@ -49,5 +49,17 @@ namespace AnswerSheet.Tests
                 bmp.Save(p_File, ImageFormat.Bmp);
             }
         }
+
+        /// <summary>A page that is no answer sheet: white, with one blot and no frame.</summary>
+        public static void PaintWithoutFrame(string p_File)
+        {
+            using (Bitmap bmp = new Bitmap(640, 480, PixelFormat.Format24bppRgb))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                g.FillEllipse(Brushes.Black, 300, 200, 40, 30);
+                bmp.Save(p_File, ImageFormat.Bmp);
+            }
+        }
     }
 }

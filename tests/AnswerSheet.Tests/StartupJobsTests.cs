@@ -5,16 +5,12 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static AnswerSheet.Tests.ProgramHost;
 
 namespace AnswerSheet.Tests
 {
     public class StartupJobsTests
     {
-        static T Field<T>(object p_Form, string p_Name)
-        {
-            return (T)p_Form.GetType().GetField(p_Name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p_Form);
-        }
-
         [Fact]
         public void SplashFadesThenClosesAndTheTrialIsOfferedRegistration()
         {
@@ -67,7 +63,7 @@ namespace AnswerSheet.Tests
                 p.Get<Timer>("timScroll").Enabled = false;
                 int left = p.Get<int>("intDisplayRange_Left"), right = p.Get<int>("intDisplayRange_Right");
                 Assert.True(left < 0 && right > 0);
-                typeof(frmMain).GetField("intX_DisplayStart", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(p.Form, 0);
+                FieldOf(p.Form, "intX_DisplayStart").SetValue(p.Form, 0);
                 p.Call("timScroll_Tick", p.Form, EventArgs.Empty);
                 Assert.Equal(-1, p.Get<int>("intX_DisplayStart"));
 
@@ -80,7 +76,7 @@ namespace AnswerSheet.Tests
                     Assert.Contains(Enumerable.Range(0, 200 * bmp.Height).Select(i => bmp.GetPixel(i % 200, i / 200)), c => c.GetBrightness() < .5);
                 }
 
-                typeof(frmMain).GetField("intX_DisplayStart", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(p.Form, left - 1);
+                FieldOf(p.Form, "intX_DisplayStart").SetValue(p.Form, left - 1);
                 p.Call("timScroll_Tick", p.Form, EventArgs.Empty);
                 Assert.Equal(right, p.Get<int>("intX_DisplayStart"));
             }

@@ -21,21 +21,7 @@ namespace AnswerSheet.Tests
         static ProgramHost GradedExam(bool p_AB, params string[] p_Sheets)
         {
             var p = new ProgramHost();
-            if (Directory.Exists(Save)) Directory.Delete(Save, true);
-            p.Get<ComboBox>("cboExamName").Text = "期中考试";
-            p.Set("txtSavePath", "Text", Save);
-            p.Get<ComboBox>("cboAnswerCard").SelectedIndex = 0;
-            p.Set("rdbIsAB", "Checked", p_AB);
-            string roster = Path.Combine(Path.GetTempPath(), "statistics-roster.txt");
-            File.WriteAllLines(roster, new[] { "20401 张三", "20402 李四", "20403 王五", "20404 赵六", "20511 钱七", "20512 孙八" });
-            p.Call("ImportStudentFromFile", roster);
-            foreach (DataRow key in p.Data.Key.Rows)   // typed into the key grid
-            {
-                key["question_key"] = "ABCD"[((short)key["question_no"] + ((string)key["answersheet_type"] == "B" ? 0 : -1)) % 4].ToString();
-                key["question_score"] = 10f;
-            }
-            p.Set("rdbScanner", "Checked", true);
-            p.Click("cmdNextFirst_Click");
+            p.EnterExam("期中考试", Save, "rdbScanner", p_AB, "20401 张三", "20402 李四", "20403 王五", "20404 赵六", "20511 钱七", "20512 孙八");
             var files = p.Get<ArrayList>("arySelectImageFiles");
             foreach (string sheet in p_Sheets)
             {
