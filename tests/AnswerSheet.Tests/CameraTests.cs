@@ -14,8 +14,8 @@ namespace AnswerSheet.Tests
     {
         public void Dispose() { Environment.SetEnvironmentVariable(WebCamera.ImageVariable, null); }
 
-        static readonly string Picture = Path.Combine(Path.GetTempPath(), "camera-picture.bmp");
-        static readonly string Save = Path.Combine(Path.GetTempPath(), "camera-save");
+        static readonly string Picture = Path.Combine(ProgramHost.Temp, "camera-picture.bmp");
+        static readonly string Save = Path.Combine(ProgramHost.Temp, "camera-save");
 
         /// <summary>Step 1 as a user fills it (card Standard, key ABCDABCDAB at 10 each, input 摄像头), then 下一步.</summary>
         static void Enter(ProgramHost p_Program, string p_Picture)

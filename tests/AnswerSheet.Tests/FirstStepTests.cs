@@ -14,7 +14,7 @@ namespace AnswerSheet.Tests
     /// <summary>Step 1 (考试资料): exam, answer card, roster and keys, through frmMain's own handlers.</summary>
     public class FirstStepTests
     {
-        static readonly string TempFile = Path.Combine(Path.GetTempPath(), "first-step.txt");
+        static readonly string TempFile = Path.Combine(ProgramHost.Temp, "first-step.txt");
 
         /// <summary>A new exam with its name typed and the shipped card chosen.</summary>
         static ProgramHost NewExam(string p_Name)
@@ -49,7 +49,7 @@ namespace AnswerSheet.Tests
         [Fact]
         public void NewExamIsSavedAndStepTwoOpens()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "first-step-exam");
+            string folder = Path.Combine(ProgramHost.Temp, "first-step-exam");
             if (Directory.Exists(folder)) Directory.Delete(folder, true);
             using (var program = new ProgramHost())
             {

@@ -13,7 +13,7 @@ namespace AnswerSheet.Tests
     /// <summary>Step 2 (阅卷评分): image input, grading, bad images, calibration, score book.</summary>
     public class GradingTests
     {
-        static readonly string Save = Path.Combine(Path.GetTempPath(), "grading-save"), Key = "ABCDABCDAB";
+        static readonly string Save = Path.Combine(ProgramHost.Temp, "grading-save"), Key = "ABCDABCDAB";
 
         /// <summary>Step 1 as a user does it (exam, card, roster 20417 +0 / 20418 +5, key ABCDABCDAB at 10 each, mode), then 下一步.</summary>
         static ProgramHost Start(string p_Mode)

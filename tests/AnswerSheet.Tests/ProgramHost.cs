@@ -19,6 +19,8 @@ namespace AnswerSheet.Tests
         static extern int mono_runtime_set_main_args(int argc, string[] argv);
 
         public static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+        /// <summary>This run's folder for the files the tests make, apart from other runs on the machine.</summary>
+        public static readonly string Temp = Directory.CreateDirectory(Folder + "/tmp").FullName;
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         public readonly frmMain Form;
@@ -29,6 +31,8 @@ namespace AnswerSheet.Tests
         static ProgramHost()
         {
             mono_runtime_set_main_args(1, new[] { Folder + "/AnswerSheet.exe" });
+            // Mono's registry for this run alone, so that other runs on the machine do not meet it.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Folder + "/registry");
         }
 
         /// <summary>p_Registry: values put in the program's registry key before it starts (null: none).</summary>
@@ -91,7 +95,7 @@ namespace AnswerSheet.Tests
             Set("rdbIsAB", "Checked", p_AB);
             if (p_Roster.Length > 0)
             {
-                string roster = Path.Combine(Path.GetTempPath(), "exam-roster.txt");
+                string roster = Path.Combine(Temp, "exam-roster.txt");
                 File.WriteAllLines(roster, p_Roster);
                 Call("ImportStudentFromFile", roster);
             }

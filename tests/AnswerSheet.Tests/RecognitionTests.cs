@@ -30,7 +30,7 @@ namespace AnswerSheet.Tests
         public void DrawnSheetReadsBackItsMarks()
         {
             clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);
-            string file = Path.Combine(Path.GetTempPath(), "recognition-sheet.bmp");
+            string file = Path.Combine(ProgramHost.Temp, "recognition-sheet.bmp");
             SheetPainter.Paint(card, "20417AABCDABCDAB", file);
             card.Analyze(Recognize(card, file).byResult);
             Assert.Equal("20417AABCDABCDAB", card.GetResultID());
@@ -40,7 +40,7 @@ namespace AnswerSheet.Tests
         public void PageWithoutFrameIsRefused()
         {
             clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);
-            string file = Path.Combine(Path.GetTempPath(), "recognition-blank.bmp");
+            string file = Path.Combine(ProgramHost.Temp, "recognition-blank.bmp");
             SheetPainter.PaintWithoutFrame(file);
             ImageCard image = new ImageCard(file, card.RowCount, card.ColCount);
             image.AnalyseBmpStream();

@@ -11,7 +11,7 @@ namespace AnswerSheet.Tests
 {
     public class StatisticsTests
     {
-        static readonly string Save = Path.Combine(Path.GetTempPath(), "statistics-exam");
+        static readonly string Save = Path.Combine(ProgramHost.Temp, "statistics-exam");
 
         /// <summary>
         /// Step 1: exam 期中考试, card Standard, roster 20401-20404, 20511, 20512, key
