@@ -188,6 +188,26 @@ namespace AnswerSheet.Tests
             }
         }
 
+        /// <summary>While the program runs, the paste buttons follow the clipboard (the viewer chain of the user32 stand-in).</summary>
+        [Fact]
+        public void PasteButtonsFollowTheClipboard()
+        {
+            using (var program = NewExam("剪贴板"))
+            {
+                Button[] paste = { program.Get<Button>("cmdPlasterStudent"), program.Get<Button>("cmdPlasterKey") };
+                Func<bool, bool> follows = p_Enabled =>
+                {
+                    for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end; Application.DoEvents())
+                        if (paste.All(button => button.Enabled == p_Enabled)) return true;
+                    return false;
+                };
+                Clipboard.SetText("20401\t张三");
+                Assert.True(follows(true));
+                Clipboard.SetImage(new Bitmap(8, 8));
+                Assert.True(follows(false));
+            }
+        }
+
         [Fact]
         public void KeysAreEditedBatchSetImportedPastedExportedAndSaved()
         {
