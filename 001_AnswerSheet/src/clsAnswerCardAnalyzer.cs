@@ -230,8 +230,8 @@ namespace AnswerSheet
 				{
 					if(item.Is8421)
 					{
-						//二进制数字
-						iASC = 49;	//ASC码49为"1"
+						//二进制数字：各格的权依次为1、2、4、8
+						iASC = 1;
 					}
 					else
 					{
@@ -244,16 +244,21 @@ namespace AnswerSheet
 				}
 
 				int ikey = iASC;
+				int iWeight = 0;
 				string value = "";
 				int iRow = item.StartRowIndex;
 				int iCol = item.StartColIndex;
 				for(int v=1; v<=item.ValueCount; v++)
 				{
 					// Only a cell whose value is exactly 1 counts as marked. Several marks are
-					// joined in order, so A and C filled gives "AC".
+					// joined in order, so A and C filled gives "AC"; an Is8421 item sums the
+					// weights of its marks, so 2 and 8 filled gives "10".
 					if(Result[iRow, iCol] == 1)
 					{
-						value += System.Convert.ToChar(ikey).ToString();
+						if(item.Is8421)
+							iWeight += ikey;
+						else
+							value += System.Convert.ToChar(ikey).ToString();
 					}
 					if(item.Rank == "row")
 					{
@@ -274,6 +279,10 @@ namespace AnswerSheet
 						// ValueCount 4 yields 'A' to 'D', and a number item yields '0' upward.
 						ikey += 1;
 					}
+				}
+				if(iWeight > 0)
+				{
+					value = iWeight.ToString();
 				}
 				// If no cell is marked, DefaultValue is used, so an unanswered field is never
 				// empty unless its default is empty.

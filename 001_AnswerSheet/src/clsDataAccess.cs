@@ -354,6 +354,8 @@ namespace AnswerSheet
             }
             catch(Exception)
             {
+                // A failed ScoreBook update leaves the handler on the shared adapter.
+                da.RowUpdated -= new OleDbRowUpdatedEventHandler(ScoreBookRowUpdated);
                 ds.ScoreBook.RejectChanges();
                 ds.AnswerSheet.RejectChanges();
             }

@@ -76,7 +76,8 @@ namespace AnswerSheet
         /// <returns>转换后的汉字</returns>
         private string ConvertSum(float digit)
         {
-            string strDigit = digit.ToString();
+            // Written without exponent, so ten million reads as 10000000, not 1E+07.
+            string strDigit = digit.ToString("0.#######");
 
             if( ! this.IsPositveDecimal(strDigit) || float.Parse(strDigit) > 999999999999.9999)
                 return "";

@@ -74,7 +74,7 @@ namespace AnswerSheet
 
 		/// <summary>
 		/// Writes one worksheet per grid, in array order, then saves. An exception in the loop
-		/// stops the remaining grids, but the workbook is still saved.
+		/// stops the remaining grids and reaches the caller, and the workbook is not saved.
 		/// </summary>
 		public void Convert()
 		{
@@ -111,8 +111,8 @@ namespace AnswerSheet
 					dt=dv.Table;
 					dts=dg.TableStyles[dt.TableName];
 
-					// An empty Tag falls back to the grid's name for the sheet name.
-					if (dg.Tag.ToString()!=null && dg.Tag.ToString().Length==0)
+					// An unset or empty Tag falls back to the grid's name for the sheet name.
+					if (dg.Tag==null || dg.Tag.ToString().Length==0)
 					{
 						mySheet.Name=dg.Name;
 					}
@@ -142,7 +142,7 @@ namespace AnswerSheet
 							myRange.Font.Color=System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Blue);
 
 							//设置格式
-							myRange=mySheet.get_Range(mySheet.Cells[2,iExcelCol],mySheet.Cells[iRowCount+3,iExcelCol]);
+							myRange=mySheet.get_Range(mySheet.Cells[2,iExcelCol],mySheet.Cells[iRowCount+2,iExcelCol]);
 							//设为文本型
 							myRange.NumberFormat="@";
 							//设置对齐
@@ -193,6 +193,7 @@ namespace AnswerSheet
 			}
 			catch(Exception)
 			{
+				throw;
 			}
 			finally
 			{

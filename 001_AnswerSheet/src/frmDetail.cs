@@ -84,6 +84,8 @@ namespace AnswerSheet
 				cmdCancel.Text = "取消(&C)";
 				cmdCancel.Visible = true;
 				cmdCancel.DialogResult = DialogResult.Cancel;
+				// Cancelling leaves without validating the boxes, even an empty student number.
+				cmdCancel.CausesValidation = false;
 				this.Text = "手工录入考卷";
 				picImage.Image = Image.FromFile(Application.StartupPath + "/AnswerCard/无答题卡.JPG");
 			}
@@ -509,6 +511,8 @@ namespace AnswerSheet
 			txtStudent_Name.ReadOnly = false;
 			txtAnswerSheet_Type.ReadOnly = false;
 			dgdAnswerSheet.ReadOnly = false;
+			// Detached first, so a second click on modify does not attach the handler twice.
+			dtAnswerSheet.ColumnChanged -= new DataColumnChangeEventHandler(dtAnswerSheet_ColumnChanged);
 			dtAnswerSheet.ColumnChanged += new DataColumnChangeEventHandler(dtAnswerSheet_ColumnChanged);
 		}
 
@@ -521,6 +525,8 @@ namespace AnswerSheet
 			// The button stays disabled until a row of the score book or answer table changes and
 			// Data_Changed fires.
 			cmdOK.Enabled = false;
+			drScoreBook.Table.RowChanged -= new DataRowChangeEventHandler(Data_Changed);
+			dtAnswerSheet.RowChanged -= new DataRowChangeEventHandler(Data_Changed);
 			drScoreBook.Table.RowChanged += new DataRowChangeEventHandler(Data_Changed);
 			dtAnswerSheet.RowChanged += new DataRowChangeEventHandler(Data_Changed);
 			cmdCancel.Text = "不保存退出(&C)";
@@ -637,6 +643,7 @@ namespace AnswerSheet
 			{
 				picImage.Location = new Point(0, 0);
 				picImage.Size = new Size(626, 456);
+				picImage.Cursor.Dispose();
 				picImage.Cursor =new Cursor(Application.StartupPath + "/ZoomOut.cur");
 				tipMain.SetToolTip(picImage, "单击鼠标，缩小图像。");
 			}
@@ -644,6 +651,7 @@ namespace AnswerSheet
 			{
 				picImage.Location = new Point(0, 216);
 				picImage.Size = new Size(320, 240);
+				picImage.Cursor.Dispose();
 				picImage.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 				tipMain.SetToolTip(picImage, "单击鼠标，放大图像。");
 			}
@@ -656,6 +664,7 @@ namespace AnswerSheet
 			{
 				picImage.Location = new Point(0, 216);
 				picImage.Size = new Size(320, 240);
+				picImage.Cursor.Dispose();
 				picImage.Cursor = new Cursor(Application.StartupPath + "/ZoomIn.cur");
 				tipMain.SetToolTip(picImage, "单击鼠标，放大图像。");
 			}
@@ -663,18 +672,23 @@ namespace AnswerSheet
 
 		private void frmDetail_Closing(object sender, CancelEventArgs e)
 		{
-			// A grid that isn't read-only means AllowEdit attached the ColumnChanged handler. The
-			// answer table comes from the caller, so detach it here to stop the table calling into
-			// this closed form.
+			// A grid that isn't read-only means AllowEdit attached the ColumnChanged handler, and
+			// modify the RowChanged ones. The tables come from the caller, so detach them here to
+			// stop the tables calling into this closed form.
 			if (!dgdAnswerSheet.ReadOnly)
 			{
 				dtAnswerSheet.ColumnChanged -= new DataColumnChangeEventHandler(dtAnswerSheet_ColumnChanged);
+				drScoreBook.Table.RowChanged -= new DataRowChangeEventHandler(Data_Changed);
+				dtAnswerSheet.RowChanged -= new DataRowChangeEventHandler(Data_Changed);
 			}
 		}
 
 		private void frmDetail_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			// The image was loaded from its file here; disposing it releases the file.
+			Image imgCard = picImage.Image;
 			picImage.Image = null;
+			if (imgCard != null) imgCard.Dispose();
 		}
 	}
 }

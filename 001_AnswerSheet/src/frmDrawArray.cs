@@ -63,6 +63,10 @@ namespace AnswerSheet
 				{
 					components.Dispose();
 				}
+				penGride.Dispose();
+				penBigGride.Dispose();
+				brushBlackPoint.Dispose();
+				brushWhitePoint.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -171,6 +175,7 @@ namespace AnswerSheet
 				}
 
 			}
+			myBrush.Dispose();
 		}
 
 		private void frmDrawArray_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)

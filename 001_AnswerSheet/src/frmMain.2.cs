@@ -512,7 +512,7 @@ namespace AnswerSheet
             // instead of in the panel's normal text position.
             if(sbdevent.Panel.Equals(this.sbpInfo))
             {
-                sbdevent.Graphics.DrawString(sbpInfo.Text, sbdevent.Font, new SolidBrush(Color.Black), (float)intX_DisplayStart, (float)intY_DisplayStart, StringFormat.GenericDefault);
+                sbdevent.Graphics.DrawString(sbpInfo.Text, sbdevent.Font, Brushes.Black, (float)intX_DisplayStart, (float)intY_DisplayStart, StringFormat.GenericDefault);
             }
         }
         #endregion
@@ -525,13 +525,15 @@ namespace AnswerSheet
             // pixel to make up for the larger font.
             if (tcMain.SelectedIndex == e.Index)
             {
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(216, 228, 248)), e.Bounds);
+                using (SolidBrush brsSelected = new SolidBrush(Color.FromArgb(216, 228, 248)))
+                    e.Graphics.FillRectangle(brsSelected, e.Bounds);
 
-                e.Graphics.DrawString(tcMain.TabPages[e.Index].Text, new Font("宋体", 10, FontStyle.Bold), new SolidBrush(Color.Black), e.Bounds.Left + 4, e.Bounds.Top + 7, StringFormat.GenericDefault);
+                using (Font fntSelected = new Font("宋体", 10, FontStyle.Bold))
+                    e.Graphics.DrawString(tcMain.TabPages[e.Index].Text, fntSelected, Brushes.Black, e.Bounds.Left + 4, e.Bounds.Top + 7, StringFormat.GenericDefault);
             }
             else
             {
-                e.Graphics.DrawString(tcMain.TabPages[e.Index].Text, e.Font, new SolidBrush(Color.Black), e.Bounds.Left + 5, e.Bounds.Top + 8, StringFormat.GenericDefault);
+                e.Graphics.DrawString(tcMain.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds.Left + 5, e.Bounds.Top + 8, StringFormat.GenericDefault);
             }
         }
         #endregion
@@ -652,13 +654,13 @@ namespace AnswerSheet
 
             ImageArray = new byte[640, 480];
 
-            for (byte b = 0; b <= 255; b++)
+            for (int b = 0; b <= 255; b++)
             {
                 for (int x = 0; x < 640; x++)
                 {
                     for (int y = 0; y < 480; y++)
                     {
-                        ImageArray[x, y] = b;
+                        ImageArray[x, y] = (byte)b;
                     }
                 }
 
@@ -1021,6 +1023,16 @@ namespace AnswerSheet
                 for (int i = 0; i < dataView.Count; i++)
                 {
                     dataView[i]["order"] = i + 1;
+                }
+            }
+
+            // Ranked with the absentees, the ranks stand in the union; the answer sheet list
+            // reads them from ScoreBook, so they are copied back there.
+            if (dtSort != ds.ScoreBook)
+            {
+                foreach (DataRow drScoreBook in ds.ScoreBook.Rows)
+                {
+                    drScoreBook["order"] = dtSort.Rows.Find(drScoreBook["student_no"])["order"];
                 }
             }
 

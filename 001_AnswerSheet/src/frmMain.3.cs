@@ -379,7 +379,16 @@ namespace AnswerSheet
 
         private void cmdStatistic_Click(object sender, EventArgs e)
         {
-            dtStatistics = CreateStatisticsTable();
+            // A grade limit that is not a number makes the filter invalid; the last statistics stay.
+            try
+            {
+                dtStatistics = CreateStatisticsTable();
+            }
+            catch (InvalidExpressionException)
+            {
+                MessageBox.Show("分数段的上下限只能是数字！", "注意", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
             //绑定dgdStatistics
             BindingToStatistics();
             dtQuestion = CreateQuestionTable();
@@ -647,7 +656,7 @@ namespace AnswerSheet
             }
             catch
             {
-                aryRowOffset.Initialize();
+                Array.Clear(aryRowOffset, 0, aryRowOffset.Length);
             }
             try
             {
@@ -661,7 +670,7 @@ namespace AnswerSheet
             }
             catch
             {
-                aryColOffset.Initialize();
+                Array.Clear(aryColOffset, 0, aryColOffset.Length);
             }
             try
             {
@@ -762,6 +771,7 @@ namespace AnswerSheet
             {
                 this.cutWindowRectangle = new Rectangle(0, 0, 640, 480);
             }
+            this.Move -= new System.EventHandler(frmMain_Move);
             this.Move += new System.EventHandler(frmMain_Move);
             myFrmBecloud.TopMost = true;
         }

@@ -676,6 +676,7 @@ namespace AnswerSheet
 
 				bmpTemp.Save(txtSavePath.Text + "/Current.BMP", System.Drawing.Imaging.ImageFormat.Bmp);
 
+				myImage.Dispose();
 				myImage = bmpTemp;				
 			}
 			else
@@ -762,6 +763,8 @@ namespace AnswerSheet
 					intTemp = i + 1;
 					txtInfo.Text = "共选择了" + this.arySelectImageFiles.Count.ToString() + "个文件\r\n\r\n正在处理第" + intTemp.ToString() + "个文件：\r\n" + Path.GetFileName(this.arySelectImageFiles[i].ToString()) + "\r\n";
 					strFullCurrentFileName = arySelectImageFiles[i].ToString();
+					// The previous file's picture is released with its file.
+					if (picMain.Image != null) picMain.Image.Dispose();
 					picMain.Image = Image.FromFile(strFullCurrentFileName);
 
 					bool bleSuccess = RecognitionAnswerSheet(this.arySelectImageFiles[i].ToString(), false, false, false, false, false, false);

@@ -700,8 +700,9 @@ namespace AnswerSheet
                     MessageBox.Show(strImageFile + "正在被使用，不能删除。请退出程序后手工删除！");
                 }
 				
-				myDataAccess.DeleteScoreBookAndAnswerSheet((int)ds.ScoreBook.DefaultView[(int)myEnumerator.Current].Row["answersheet_id"]);
-				ds.ScoreBook.Rows.Remove(ds.ScoreBook.DefaultView[(int)myEnumerator.Current].Row);
+				// A record the database could not delete stays in the list.
+				if (myDataAccess.DeleteScoreBookAndAnswerSheet((int)ds.ScoreBook.DefaultView[(int)myEnumerator.Current].Row["answersheet_id"]))
+					ds.ScoreBook.Rows.Remove(ds.ScoreBook.DefaultView[(int)myEnumerator.Current].Row);
 			}
 
 			//接受删除操作
@@ -961,8 +962,10 @@ namespace AnswerSheet
 		{
 			System.Drawing.Drawing2D.GraphicsPath gp = new System.Drawing.Drawing2D.GraphicsPath();
 			gp.AddEllipse(0, 0, picPass.Width, picPass.Height);
-			// Clipping to an ellipse makes the pass flag a round lamp.
-			picPass.Region = new Region(gp);
+			// Clipping to an ellipse makes the pass flag a round lamp. It is set once: setting
+			// Region repaints the lamp.
+			if (picPass.Region == null) picPass.Region = new Region(gp);
+			gp.Dispose();
 		}
 
 
@@ -991,6 +994,10 @@ namespace AnswerSheet
 					{
 						Application.DoEvents();
 					}
+				}
+				else
+				{
+					Application.DoEvents();
 				}
 			}
 			if (!ckbRealTimeTest.Checked)

@@ -215,8 +215,9 @@ namespace AnswerSheet
 		/// <param name="e"></param>
 		private void Key_ColumnChanged(object sender, DataColumnChangeEventArgs e)
 		{
-			// Only score edits change the totals, so edits to other columns skip the recount.
-			if (e.Column.ColumnName == "question_score")
+			// Score, key and paper-type edits change the totals and the empty-key warnings, so
+			// edits to other columns skip the recount.
+			if (e.Column.ColumnName == "question_score" || e.Column.ColumnName == "question_key" || e.Column.ColumnName == "answersheet_type")
 			{
 				this.DisplayTotalScore();
 			}
@@ -475,6 +476,8 @@ namespace AnswerSheet
 			{
 				this.cmdPrintBlank.Enabled = true;
 			}
+			// The previous card picture is released with its file.
+			if (this.picAnswerCard.Image != null) this.picAnswerCard.Image.Dispose();
 			this.picAnswerCard.Image = Image.FromFile(strAnswerCardPath);
 			
 			
@@ -686,7 +689,7 @@ namespace AnswerSheet
 			this.AutoCreateKeies();
 
 			// Entry to the layout update needs the key grid style built in FirstStepBegin.
-			if (dtsKey.Equals(null) == false)
+			if (dtsKey != null)
 			{
 				if (bleIsAB)
 				{

@@ -726,9 +726,9 @@ namespace AnswerSheet
 		{
 			if(this.cboStartNo.SelectedIndex==-1)
 			{
-				if(this.IsPositveDecimal(this.cboStartNo.Text))
+				int intTmpNo;
+				if(this.IsPositveDecimal(this.cboStartNo.Text) && int.TryParse(this.cboStartNo.Text, out intTmpNo))
 				{
-					int intTmpNo=int.Parse(this.cboStartNo.Text);
 					if(intTmpNo<=0 ||intTmpNo>myAnalyzer.QuestionCount)
 					{
 						errProvider.SetError(this.cboStartNo,"题号超出了范围！");
@@ -756,9 +756,9 @@ namespace AnswerSheet
 		{
 			if(this.cboEndNo.SelectedIndex==-1)
 			{
-				if(this.IsPositveDecimal(this.cboEndNo.Text))
+				int intTmpNo;
+				if(this.IsPositveDecimal(this.cboEndNo.Text) && int.TryParse(this.cboEndNo.Text, out intTmpNo))
 				{
-					int intTmpNo=int.Parse(this.cboEndNo.Text);
 					if(intTmpNo<=0 ||intTmpNo>myAnalyzer.QuestionCount)
 					{
 						errProvider.SetError(this.cboEndNo,"题号超出了范围！");

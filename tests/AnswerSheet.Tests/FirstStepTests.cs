@@ -232,6 +232,17 @@ namespace AnswerSheet.Tests
                 program.Click("cmdBatchModifyKey_Click");
                 Assert.Equal("10道题被修改！", program.Dialogs.Last);
                 Assert.Equal("满分：20", program.Get<Label>("lblKeySum").Text);
+                // A question number the user clears or types as a decimal is refused, not parsed.
+                foreach (var number in new[] { Tuple.Create("cboStartNo", ""), Tuple.Create("cboEndNo", "2.5") })
+                {
+                    ComboBox box = program.Get<ComboBox>(number.Item1);
+                    box.SelectedIndex = -1;
+                    box.Text = number.Item2;
+                    var check = new CancelEventArgs();
+                    program.Call(number.Item1 + "_Validating", box, check);
+                    Assert.True(check.Cancel);
+                    Assert.Equal("题号不是一个数字！", program.Get<ErrorProvider>("errProvider").GetError(box));
+                }
                 Assert.True((bool)program.Call("ExportKeyToFile", TempFile));
                 Assert.Equal("2\t1\tAC\t2", File.ReadAllLines(TempFile)[1]);
 

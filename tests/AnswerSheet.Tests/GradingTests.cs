@@ -117,12 +117,13 @@ namespace AnswerSheet.Tests
                 program.Click("cmdFindByStudent_No_Click");
                 Assert.Equal("查无此人！", program.Dialogs.Last);
 
-                // 修改: question 1 D -> A (the key), then 保存退出 recomputes and saves the sheet.
+                // 修改 (clicked twice): question 1 D -> A (the key), then 保存退出 recomputes and saves the sheet.
                 grid.UnSelect(1);
                 grid.Select(0);
                 program.Dialogs.OnDialog = form =>
                 {
                     program.Dialogs.OnDialog = null;
+                    Field<Button>(form, "cmdModify").PerformClick();
                     Field<Button>(form, "cmdModify").PerformClick();
                     form.ValidateChildren();
                     Field<DataTable>(form, "dtAnswerSheet").Select("question_no = 1")[0]["key"] = "A";
@@ -133,9 +134,23 @@ namespace AnswerSheet.Tests
                 Assert.Equal("30", Db("SELECT total_score FROM T_ScoreBook WHERE student_no = '20417'"));
                 Assert.Equal("True", Db("SELECT isright FROM T_AnswerSheet a JOIN T_ScoreBook s ON a.answersheet_id = s.answersheet_id WHERE student_no = '20417' AND question_no = 1"));
 
+                // A later edit of another sheet changes that sheet alone: the closed form rescores nothing.
+                grid.Select(1);
+                program.Dialogs.OnDialog = form =>
+                {
+                    program.Dialogs.OnDialog = null;
+                    Field<Button>(form, "cmdModify").PerformClick();
+                    form.ValidateChildren();
+                    Field<DataTable>(form, "dtAnswerSheet").Select("question_no = 1")[0]["key"] = "D";
+                    Field<Button>(form, "cmdOK").PerformClick();
+                };
+                program.Click("cmdDetail_Click");
+                Assert.Equal("20417 Li A 30+0=30;20418 Han A 90+5=95;", Rows(program));
+
+                grid.UnSelect(1);
                 grid.Select(0);
                 program.Click("cmdDelete_Click");
-                Assert.Equal("20418 Han A 100+5=105;", Rows(program));
+                Assert.Equal("20418 Han A 90+5=95;", Rows(program));
                 Assert.False(File.Exists(Save + "/20417.BMP"));
                 Assert.Equal("10", Db("SELECT COUNT(*) FROM T_AnswerSheet"));
             }
@@ -149,6 +164,21 @@ namespace AnswerSheet.Tests
                 foreach (string control in new[] { "cmdBeginAndPause", "ckbSetThreshold", "cmdCalibration", "panWindow", "panBadImage" })
                     Assert.False(program.Get<Control>(control).Enabled, control);
                 Assert.False(program.Get<Button>("cmdSelectImage").Visible);
+                // 取消 leaves at once, even from the empty student number box.
+                program.Dialogs.OnDialog = form =>
+                {
+                    program.Dialogs.OnDialog = null;
+                    form.BeginInvoke((Action)delegate
+                    {
+                        Field<TextBox>(form, "txtStudent_No").Focus();
+                        Button cancel = Field<Button>(form, "cmdCancel");
+                        cancel.Focus();
+                        if (cancel.Focused) cancel.PerformClick();
+                    });
+                };
+                program.Click("cmdAdd_Click");
+                Assert.Empty(program.Dialogs.Texts);
+                Assert.Equal("", Rows(program));
                 program.Dialogs.OnDialog = form =>
                 {
                     program.Dialogs.OnDialog = null;

@@ -37,6 +37,20 @@ namespace AnswerSheet.Tests
         }
 
         [Fact]
+        public void BinaryCodedDigitSumsTheWeightsOfItsMarks()
+        {
+            // The first digit of the student number as an Is8421 item: its rows weigh 1, 2, 4, 8.
+            string file = Path.Combine(ProgramHost.Temp, "recognition-8421.xml");
+            File.WriteAllText(file, File.ReadAllText(CardFile).Replace("Is8421=\"false\" ValueCount=\"10\" DefaultValue=\"\" StartRowIndex=\"0\" StartColIndex=\"0\"",
+                "Is8421=\"true\" ValueCount=\"4\" DefaultValue=\"\" StartRowIndex=\"0\" StartColIndex=\"0\""));
+            clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(file);
+            byte[,] marks = new byte[card.RowCount, card.ColCount];
+            marks[0, 0] = marks[2, 0] = 1;
+            card.Analyze(marks);
+            Assert.Equal("5A", card.GetResultID());
+        }
+
+        [Fact]
         public void PageWithoutFrameIsRefused()
         {
             clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);

@@ -77,6 +77,11 @@ namespace AnswerSheet.Tests
                 p.Set("nudClassNoLength", "Value", 3m);
                 p.Set("chkApartByClass", "Checked", true);
                 Assert.Equal(new[] { "20401,1", "20403,2", "20402,3", "20404,4", "20511,1", "20512,2" }, Rows(p, "dgdSort", "student_no", "order"));
+
+                // Entered again so ranked, the answer sheet list shows the same ranks.
+                p.Click("cmdPreviousThird_Click");
+                p.Click("cmdNextSecond_Click");
+                Assert.Equal(new[] { "20401,1", "20402,3", "20403,2", "20511,1" }, Rows(p, "dgdAnswerSheetList", "student_no", "order").OrderBy(r => r).ToArray());
             }
         }
 
@@ -100,6 +105,14 @@ namespace AnswerSheet.Tests
                 p.Set("txtExcellenceLowerLimit", "Text", "95");
                 p.Click("cmdStatistic_Click");
                 Assert.Equal(new[] { "A,100,83.33334,100,60,3,1,0,0,1,0" }, Rows(p, "dgdStatistics", columns));
+                // A limit that is cleared or not a number is refused; the statistics stay.
+                foreach (string limit in new[] { "", "九十" })
+                {
+                    p.Set("txtExcellenceLowerLimit", "Text", limit);
+                    p.Click("cmdStatistic_Click");
+                    Assert.Equal("分数段的上下限只能是数字！", p.Dialogs.Last);
+                    Assert.Equal(new[] { "A,100,83.33334,100,60,3,1,0,0,1,0" }, Rows(p, "dgdStatistics", columns));
+                }
             }
         }
 
