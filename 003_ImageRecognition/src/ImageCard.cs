@@ -1912,48 +1912,72 @@ namespace ImageRecognition
 			for(int col=this.pntLeftTop.X;col<intWidth;col++)
 			{
 				// The edge is drawn with the angle used as the slope. This is close to the tangent
-				// only for small angles. Row and column are not clamped, so a steep angle can
-				// index outside byShowMap.
+				// only for small angles. Points where the extended line leaves the image are not
+				// drawn.
 				int row=this.pntLeftTop.Y-Convert.ToInt32((col-this.pntLeftTop.X)*value1);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (row>=0 && row<intHeight)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 			for(int col=this.pntLeftTop.X;col>=0;col--)
 			{
 				int row=this.pntLeftTop.Y-Convert.ToInt32((col-this.pntLeftTop.X)*value1);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (row>=0 && row<intHeight)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 
 			for(int col=this.pntLeftBottom.X;col<intWidth;col++)
 			{
 				int row=this.pntLeftBottom.Y-Convert.ToInt32((col-this.pntLeftBottom.X)*value3);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (row>=0 && row<intHeight)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 			for(int col=this.pntLeftBottom.X;col>=0;col--)
 			{
 				int row=this.pntLeftBottom.Y-Convert.ToInt32((col-this.pntLeftBottom.X)*value3);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (row>=0 && row<intHeight)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 
 			for(int row=this.pntLeftTop.Y;row<intHeight;row++)
 			{
 				int col=this.pntLeftTop.X+Convert.ToInt32((row-this.pntLeftTop.Y)*value4);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (col>=0 && col<intWidth)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 			for(int row=this.pntLeftTop.Y;row>=0;row--)
 			{
 				int col=this.pntLeftTop.X+Convert.ToInt32((row-this.pntLeftTop.Y)*value4);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (col>=0 && col<intWidth)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 
 			for(int row=this.pntRightTop.Y;row<intHeight;row++)
 			{
 				int col=this.pntRightTop.X+Convert.ToInt32((row-this.pntRightTop.Y)*value2);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (col>=0 && col<intWidth)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 			for(int row=this.pntRightTop.Y;row>=0;row--)
 			{
 				int col=this.pntRightTop.X+Convert.ToInt32((row-this.pntRightTop.Y)*value2);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (col>=0 && col<intWidth)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 
 			blnResult=true;

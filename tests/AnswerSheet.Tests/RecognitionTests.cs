@@ -26,12 +26,18 @@ namespace AnswerSheet.Tests
             return card;
         }
 
-        [Fact]
-        public void DrawnSheetReadsBackItsMarks()
+        /// <summary>
+        /// The sheet as drawn; lying 16 pixels up and turned 1.5 degrees, so that its top edge is
+        /// a few pixels from the page's.
+        /// </summary>
+        [Theory]
+        [InlineData(0f, 0)]
+        [InlineData(1.5f, 16)]
+        public void DrawnSheetReadsBackItsMarks(float p_Skew, int p_Up)
         {
             clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);
             string file = Path.Combine(ProgramHost.Temp, "recognition-sheet.bmp");
-            SheetPainter.Paint(card, "20417AABCDABCDAB", file);
+            SheetPainter.Paint(card, "20417AABCDABCDAB", file, p_Skew, p_Up);
             card.Analyze(Recognize(card, file).byResult);
             Assert.Equal("20417AABCDABCDAB", card.GetResultID());
         }
