@@ -1777,9 +1777,9 @@ namespace ImageRecognition
 			strLog.Append(dtBeginTime.ToString("HH:mm:ss.fff")+":查找最大的区域开始\r\n");
 
 			Point point=new Point(0,0);
-			// The traced border can hold at most twice (width+height) points. FindRegion writes
-			// into this array without checking its length.
-			this.aryPathPoints=(Point[])Array.CreateInstance(point.GetType(),(intWidth+intHeight)*2);
+			// The depth-first trace visits each pixel at most once, so the array holds one point
+			// per pixel. FindRegion writes into it without checking its length.
+			this.aryPathPoints=(Point[])Array.CreateInstance(point.GetType(),intWidth*intHeight);
 			int row=intHeight/2;
 			int col=0;
 
@@ -2091,7 +2091,7 @@ namespace ImageRecognition
 			pntEnd=(Point)aryPathPoints[p_EndIndex];
 			pntStart=(Point)aryPathPoints[p_StartIndex];
 			double intAC=Math.Sqrt((pntEnd.X-pntStart.X)*(pntEnd.X-pntStart.X)+(pntEnd.Y-pntStart.Y)*(pntEnd.Y-pntStart.Y));
-			Point[] Arysharp = new Point [10];
+			Point[] Arysharp = new Point [p_EndIndex-p_StartIndex+1];
 
 			int intArysize=0;
 			// Only the middle two-thirds of the index range are scanned, in steps of 3. This skips

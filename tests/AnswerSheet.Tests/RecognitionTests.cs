@@ -28,16 +28,17 @@ namespace AnswerSheet.Tests
 
         /// <summary>
         /// The sheet as drawn; lying 16 pixels up and turned 1.5 degrees, so that its top edge is
-        /// a few pixels from the page's.
+        /// a few pixels from the page's; with a ragged frame edge.
         /// </summary>
         [Theory]
-        [InlineData(0f, 0)]
-        [InlineData(1.5f, 16)]
-        public void DrawnSheetReadsBackItsMarks(float p_Skew, int p_Up)
+        [InlineData(0f, 0, false)]
+        [InlineData(1.5f, 16, false)]
+        [InlineData(0f, 0, true)]
+        public void DrawnSheetReadsBackItsMarks(float p_Skew, int p_Up, bool p_Ragged)
         {
             clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);
             string file = Path.Combine(ProgramHost.Temp, "recognition-sheet.bmp");
-            SheetPainter.Paint(card, "20417AABCDABCDAB", file, p_Skew, p_Up);
+            SheetPainter.Paint(card, "20417AABCDABCDAB", file, p_Skew, p_Up, p_Ragged);
             card.Analyze(Recognize(card, file).byResult);
             Assert.Equal("20417AABCDABCDAB", card.GetResultID());
         }

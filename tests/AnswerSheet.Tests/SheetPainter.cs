@@ -16,10 +16,11 @@ namespace AnswerSheet.Tests
         /// <summary>
         /// p_Values holds one character for each item of the card's SingleItems, in order:
         /// a digit or a letter marks that option, '-' leaves the item blank. The page can lie
-        /// p_Up pixels higher and turned by p_Skew degrees about its centre.
+        /// p_Up pixels higher and turned by p_Skew degrees about its centre, and the frame's top
+        /// edge can be ragged (a black tooth two pixels high above every other pixel of it).
         /// </summary>
         public static void Paint(clsAnswerCardAnalyzer p_Card, string p_Values, string p_File,
-            float p_Skew = 0, int p_Up = 0)
+            float p_Skew = 0, int p_Up = 0, bool p_Ragged = false)
         {
             int rows = p_Card.RowCount, cols = p_Card.ColCount;
             int sr = (Y1 - Y0) / (rows + 2), sc = (X1 - X0) / (cols + 2);
@@ -30,6 +31,8 @@ namespace AnswerSheet.Tests
                 g.TranslateTransform(320, 240 - p_Up);
                 g.RotateTransform(p_Skew);
                 g.TranslateTransform(-320, -240);
+                for (int x = X0; p_Ragged && x <= X1; x += 2)
+                    g.FillRectangle(Brushes.Black, x, Y0 - 2, 1, 2);
                 g.FillRectangle(Brushes.Black, X0, Y0, X1 - X0 + 1, Y1 - Y0 + 1);
                 g.FillRectangle(Brushes.White, X0 + Frame, Y0 + Frame, X1 - X0 + 1 - 2 * Frame, Y1 - Y0 + 1 - 2 * Frame);
                 g.FillRectangle(Brushes.Black, X0, Y0, System.Math.Min(sr, sc) + 2, System.Math.Min(sr, sc) + 2);
