@@ -876,12 +876,12 @@ namespace ImageRecognition
 								intValue=BitConverter.ToInt16(byTemp,col*2);//转换成int
 
 								// After masking and shifting, each 5-bit channel falls in the
-								// range 0..31.
+								// range 0..31 and is scaled to 0..255 like the other depths.
 								intRed=(intValue & valueRed);//取出红色的5位
-								intRed=intRed>>10;
+								intRed=(intRed>>10)*255/31;
 								intGreen=(intValue & valueGreen);//取出绿色的5位
-								intGreen=intGreen >> 5;
-								intBlue=(intValue & valueBlue);//取出蓝色的低5位
+								intGreen=(intGreen >> 5)*255/31;
+								intBlue=(intValue & valueBlue)*255/31;//取出蓝色的低5位
 								
 								byGray=Convert.ToByte((intRed*SCALERED+intGreen*SCALEGREEN+intBlue*SCALEBLUE+128)/256);
 								byMap[row,col]=byGray;

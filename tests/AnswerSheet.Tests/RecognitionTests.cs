@@ -28,18 +28,26 @@ namespace AnswerSheet.Tests
 
         /// <summary>
         /// The sheet as drawn; lying 16 pixels up and turned 1.5 degrees, so that its top edge is
-        /// a few pixels from the page's; with a ragged frame edge.
+        /// a few pixels from the page's; with a ragged frame edge; saved with 16 bits per pixel.
         /// </summary>
         [Theory]
-        [InlineData(0f, 0, false)]
-        [InlineData(1.5f, 16, false)]
-        [InlineData(0f, 0, true)]
-        public void DrawnSheetReadsBackItsMarks(float p_Skew, int p_Up, bool p_Ragged)
+        [InlineData(0f, 0, false, 24)]
+        [InlineData(1.5f, 16, false, 24)]
+        [InlineData(0f, 0, true, 24)]
+        [InlineData(0f, 0, false, 16)]
+        public void DrawnSheetReadsBackItsMarks(float p_Skew, int p_Up, bool p_Ragged, int p_Bits)
         {
             clsAnswerCardAnalyzer card = new clsAnswerCardAnalyzer(CardFile);
             string file = Path.Combine(ProgramHost.Temp, "recognition-sheet.bmp");
             SheetPainter.Paint(card, "20417AABCDABCDAB", file, p_Skew, p_Up, p_Ragged);
-            card.Analyze(Recognize(card, file).byResult);
+            if (p_Bits == 16)
+            {
+                SheetPainter.SaveAs16Bit(file, file + "16.bmp");
+                file += "16.bmp";
+            }
+            ImageCard image = Recognize(card, file);
+            Assert.True(image.GrayAverage > 200, "the white page reads dark: " + image.GrayAverage);
+            card.Analyze(image.byResult);
             Assert.Equal("20417AABCDABCDAB", card.GetResultID());
         }
 

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using AnswerSheet;
 
 namespace AnswerSheet.Tests
@@ -55,6 +56,25 @@ namespace AnswerSheet.Tests
                     }
                 }
                 bmp.Save(p_File, ImageFormat.Bmp);
+            }
+        }
+
+        /// <summary>Saves a copy of a 640x480 sheet as an uncompressed 16-bit (5-5-5) BMP.</summary>
+        public static void SaveAs16Bit(string p_Source, string p_File)
+        {
+            using (Bitmap bmp = new Bitmap(p_Source))
+            using (BinaryWriter w = new BinaryWriter(File.Create(p_File)))
+            {
+                int size = 640 * 480 * 2;
+                w.Write((short)0x4D42); w.Write(54 + size); w.Write(0); w.Write(54);
+                w.Write(40); w.Write(640); w.Write(480); w.Write((short)1); w.Write((short)16);
+                w.Write(0); w.Write(size); w.Write(new byte[16]);
+                for (int y = 479; y >= 0; y--)
+                    for (int x = 0; x < 640; x++)
+                    {
+                        Color c = bmp.GetPixel(x, y);
+                        w.Write((short)((c.R >> 3) << 10 | (c.G >> 3) << 5 | c.B >> 3));
+                    }
             }
         }
 
