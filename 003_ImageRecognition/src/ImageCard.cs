@@ -327,6 +327,7 @@ namespace ImageRecognition
 						Image image=Image.FromFile(p_FileName,true);
 						fsMain=new FileStream(fiFile.DirectoryName+"/Temp.BMP",FileMode.OpenOrCreate,FileAccess.Write);
 						image.Save(fsMain,ImageFormat.Bmp);
+						image.Dispose();
 						fsMain.Close();
 						fsMain=new FileStream(fiFile.DirectoryName+"/Temp.BMP",FileMode.Open,FileAccess.Read);
 						break;
