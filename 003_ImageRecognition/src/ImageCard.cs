@@ -1616,7 +1616,7 @@ namespace ImageRecognition
 				//找出当前点的周边8点
 				Point[] points=this.GetAroundPoint(point);
 				//取得原图颜色像素值
-				for(int i=0;i<7;i++)
+				for(int i=0;i<8;i++)
 				{
 					int x=points[i].X;
 					int y=points[i].Y;
@@ -1626,7 +1626,7 @@ namespace ImageRecognition
 						PendingFillPoints.Enqueue(new Point(x,y));
 						byFilledTag[y,x]=1;	//干上已填充的标记
 					}
-				}//for(int i=0;i<7;i++)
+				}//for(int i=0;i<8;i++)
 			}//while
 
 		}//FillRegion()
