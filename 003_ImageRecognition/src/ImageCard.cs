@@ -597,7 +597,6 @@ namespace ImageRecognition
 
 			int intTemp,intValue;
 			byte bytGrayValue=0;
-			byMap=new byte[intHeight,intWidth];
 			
 			//统计灰度平均值
 			int intRowGryaSum=0,intTotalGrySum = 0;
@@ -605,11 +604,12 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			//读取位图数据，从后向前读取行，因为bmp图像是上下倒置的（原点在左下角）
 			fsMain.Position=intBmpDataStartAdrees;
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 						//未压缩
@@ -687,7 +687,6 @@ namespace ImageRecognition
 
 			int pxlAll,pxl1,pxl2;
 			byte bytGrayValue=0;
-			byMap=new byte[intHeight,intWidth];
 			
 			//统计灰度平均值
 			int intRowGrySum=0,intTotalGrySum = 0;
@@ -695,11 +694,12 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			//读取位图数据，从后向前读取行，因为bmp图像是上下倒置的（原点在左下角）
 			fsMain.Position=intBmpDataStartAdrees;
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 					//未压缩
@@ -778,7 +778,6 @@ namespace ImageRecognition
 			byte[] paletteGrayValue=GetPaletteGrayArray();
 
 			byte bytGrayValue=0;
-			byMap=new byte[intHeight,intWidth];
 			
 			//统计灰度平均值
 			int intRowGryaSum=0,intTotalGrySum = 0;
@@ -786,11 +785,12 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			//读取位图数据，从后向前读取行，因为bmp图像是上下倒置的（原点在左下角）
 			fsMain.Position=intBmpDataStartAdrees;
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 					//未压缩
@@ -844,8 +844,6 @@ namespace ImageRecognition
 		/// </summary>
 		private void Color16ToGray()
 		{
-			byMap=new byte[intHeight,intWidth];
-
 			this.intGrayDistribution=new Int32[256];
 
 			byte byGray;
@@ -853,12 +851,13 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			fsMain.Position=intBmpDataStartAdrees;
 			int intRowGrySum=0,intTotalGrySum = 0;	//临时变量：灰度值
 
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 					//未压缩
@@ -926,8 +925,6 @@ namespace ImageRecognition
 		/// </summary>
 		private void Color24ToGray()
 		{
-			byMap=new byte[intHeight,intWidth];
-
 			this.intGrayDistribution=new Int32[256];
 
 			byte byGray;
@@ -935,12 +932,13 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			fsMain.Position=intBmpDataStartAdrees;
 			int intRowGrySum=0,intTotalGrySum = 0;	//灰度
 
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 						//未压缩
@@ -998,8 +996,6 @@ namespace ImageRecognition
 		/// </summary>
 		private void Color32ToGray()
 		{
-			byMap=new byte[intHeight,intWidth];
-
 			this.intGrayDistribution=new Int32[256];
 
 			byte byGray;
@@ -1007,12 +1003,13 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			fsMain.Position=intBmpDataStartAdrees;
 			int intRowGrySum=0,intTotalGrySum = 0;	//灰度
 
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 						//未压缩
