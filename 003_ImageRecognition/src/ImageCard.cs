@@ -3607,6 +3607,7 @@ namespace ImageRecognition
 			//将内存流更新，当前的位置等于Length的长度
 			memoryStream.Flush();
 			//创建新的图像
+			bmpResult.Dispose();
 			bmpResult=new Bitmap(memoryStream);
 			
 			return bmpResult;
@@ -3678,6 +3679,7 @@ namespace ImageRecognition
 			//将内存流更新，当前的位置等于Length的长度
 			memoryStream.Flush();
 			//创建新的图像
+			bmpResult.Dispose();
 			bmpResult=new Bitmap(memoryStream);
 			
 			return bmpResult;
@@ -3751,6 +3753,7 @@ namespace ImageRecognition
 			//将内存流更新，当前的位置等于Length的长度
 			memoryStream.Flush();
 			//创建新的图像
+			bmpResult.Dispose();
 			bmpResult=new Bitmap(memoryStream);
 			
 			return bmpResult;
