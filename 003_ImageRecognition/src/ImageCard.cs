@@ -584,7 +584,7 @@ namespace ImageRecognition
 			Downsizing();
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":彩色转换为灰度结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":彩色转换为灰度结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 		}
 
 		/// <summary>
@@ -1293,7 +1293,7 @@ namespace ImageRecognition
 			}
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult=true;
 		}//GrayToBlackWhite(byte p_Threshold)
 
@@ -1339,7 +1339,7 @@ namespace ImageRecognition
 			}
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度三值化(0为黑,1为白,80为待定)结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度三值化(0为黑,1为白,80为待定)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult=true;
 		}//GrayToBlackWhite_ThreeValue(byte p_Threshold)
 
@@ -1387,7 +1387,7 @@ namespace ImageRecognition
 			}
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return byResult;
 		}//GrayToBlackWhite(byte p_Threshold)
 
@@ -1488,7 +1488,7 @@ namespace ImageRecognition
 
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return byResult;
 		}//GrayToBlackWhite(byte p_Threshold)
 
@@ -1536,7 +1536,7 @@ namespace ImageRecognition
 
 				dtEndTime=DateTime.Now;
 				TimeSpan ts=dtEndTime-dtBeginTime;
-				strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":清除左边的黑边结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+				strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":清除左边的黑边结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 				return blnResult;
 			}
 			catch(Exception)
@@ -1757,7 +1757,7 @@ namespace ImageRecognition
 
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":变形结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":变形结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult;
 		}//Transmute()
 		#endregion
@@ -1820,7 +1820,7 @@ namespace ImageRecognition
 			}
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":查找最大的区域结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":查找最大的区域结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult;
 		}//FindMaxRegion()
 
@@ -1981,7 +1981,7 @@ namespace ImageRecognition
 			blnResult=true;
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":查找四个顶点结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":查找四个顶点结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			
 			return blnResult;
 		}//GetFourVertexes()
@@ -2379,7 +2379,7 @@ namespace ImageRecognition
 			blnResult=true;
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":旋转结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":旋转结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult;
 		}//Rotation()
 
@@ -2806,7 +2806,7 @@ namespace ImageRecognition
 
 				dtEndTime=DateTime.Now;
 				TimeSpan ts=dtEndTime-dtBeginTime;
-				strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":得到边框外缘上的点结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+				strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":得到边框外缘上的点结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 				return blnResult=true;
 			}
 			catch (IndexOutOfRangeException)
@@ -3089,7 +3089,7 @@ namespace ImageRecognition
 
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":识别出结果结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":识别出结果结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult;
 		}//GetResult()
 
@@ -3555,7 +3555,7 @@ namespace ImageRecognition
 			}//for (int i = 0; i < intRowCount ; i++)
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":校正镜头结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":校正镜头结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 		}//Calibration()
 		#endregion
 
