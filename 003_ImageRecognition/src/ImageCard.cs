@@ -327,6 +327,7 @@ namespace ImageRecognition
 						Image image=Image.FromFile(p_FileName,true);
 						fsMain=new FileStream(fiFile.DirectoryName+"/Temp.BMP",FileMode.OpenOrCreate,FileAccess.Write);
 						image.Save(fsMain,ImageFormat.Bmp);
+						image.Dispose();
 						fsMain.Close();
 						fsMain=new FileStream(fiFile.DirectoryName+"/Temp.BMP",FileMode.Open,FileAccess.Read);
 						break;
@@ -583,7 +584,7 @@ namespace ImageRecognition
 			Downsizing();
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":彩色转换为灰度结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":彩色转换为灰度结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 		}
 
 		/// <summary>
@@ -596,7 +597,6 @@ namespace ImageRecognition
 
 			int intTemp,intValue;
 			byte bytGrayValue=0;
-			byMap=new byte[intHeight,intWidth];
 			
 			//统计灰度平均值
 			int intRowGryaSum=0,intTotalGrySum = 0;
@@ -604,11 +604,12 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			//读取位图数据，从后向前读取行，因为bmp图像是上下倒置的（原点在左下角）
 			fsMain.Position=intBmpDataStartAdrees;
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 						//未压缩
@@ -686,7 +687,6 @@ namespace ImageRecognition
 
 			int pxlAll,pxl1,pxl2;
 			byte bytGrayValue=0;
-			byMap=new byte[intHeight,intWidth];
 			
 			//统计灰度平均值
 			int intRowGrySum=0,intTotalGrySum = 0;
@@ -694,11 +694,12 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			//读取位图数据，从后向前读取行，因为bmp图像是上下倒置的（原点在左下角）
 			fsMain.Position=intBmpDataStartAdrees;
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 					//未压缩
@@ -777,7 +778,6 @@ namespace ImageRecognition
 			byte[] paletteGrayValue=GetPaletteGrayArray();
 
 			byte bytGrayValue=0;
-			byMap=new byte[intHeight,intWidth];
 			
 			//统计灰度平均值
 			int intRowGryaSum=0,intTotalGrySum = 0;
@@ -785,11 +785,12 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			//读取位图数据，从后向前读取行，因为bmp图像是上下倒置的（原点在左下角）
 			fsMain.Position=intBmpDataStartAdrees;
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 					//未压缩
@@ -843,8 +844,6 @@ namespace ImageRecognition
 		/// </summary>
 		private void Color16ToGray()
 		{
-			byMap=new byte[intHeight,intWidth];
-
 			this.intGrayDistribution=new Int32[256];
 
 			byte byGray;
@@ -852,12 +851,13 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			fsMain.Position=intBmpDataStartAdrees;
 			int intRowGrySum=0,intTotalGrySum = 0;	//临时变量：灰度值
 
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 					//未压缩
@@ -876,12 +876,12 @@ namespace ImageRecognition
 								intValue=BitConverter.ToInt16(byTemp,col*2);//转换成int
 
 								// After masking and shifting, each 5-bit channel falls in the
-								// range 0..31.
+								// range 0..31 and is scaled to 0..255 like the other depths.
 								intRed=(intValue & valueRed);//取出红色的5位
-								intRed=intRed>>10;
+								intRed=(intRed>>10)*255/31;
 								intGreen=(intValue & valueGreen);//取出绿色的5位
-								intGreen=intGreen >> 5;
-								intBlue=(intValue & valueBlue);//取出蓝色的低5位
+								intGreen=(intGreen >> 5)*255/31;
+								intBlue=(intValue & valueBlue)*255/31;//取出蓝色的低5位
 								
 								byGray=Convert.ToByte((intRed*SCALERED+intGreen*SCALEGREEN+intBlue*SCALEBLUE+128)/256);
 								byMap[row,col]=byGray;
@@ -925,8 +925,6 @@ namespace ImageRecognition
 		/// </summary>
 		private void Color24ToGray()
 		{
-			byMap=new byte[intHeight,intWidth];
-
 			this.intGrayDistribution=new Int32[256];
 
 			byte byGray;
@@ -934,12 +932,13 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			fsMain.Position=intBmpDataStartAdrees;
 			int intRowGrySum=0,intTotalGrySum = 0;	//灰度
 
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 						//未压缩
@@ -997,8 +996,6 @@ namespace ImageRecognition
 		/// </summary>
 		private void Color32ToGray()
 		{
-			byMap=new byte[intHeight,intWidth];
-
 			this.intGrayDistribution=new Int32[256];
 
 			byte byGray;
@@ -1006,12 +1003,13 @@ namespace ImageRecognition
 			
 			//计算倒序后的每行字节
 			int intRowSize=intBmpDataSize/intHeight;
-			byte[] byTemp=new byte[intRowSize];
 			fsMain.Position=intBmpDataStartAdrees;
 			int intRowGrySum=0,intTotalGrySum = 0;	//灰度
 
 			if (intHeight>0)
 			{
+				byMap=new byte[intHeight,intWidth];
+				byte[] byTemp=new byte[intRowSize];
 				switch (this.intCompression)
 				{
 						//未压缩
@@ -1295,7 +1293,7 @@ namespace ImageRecognition
 			}
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult=true;
 		}//GrayToBlackWhite(byte p_Threshold)
 
@@ -1341,7 +1339,7 @@ namespace ImageRecognition
 			}
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度三值化(0为黑,1为白,80为待定)结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度三值化(0为黑,1为白,80为待定)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult=true;
 		}//GrayToBlackWhite_ThreeValue(byte p_Threshold)
 
@@ -1389,7 +1387,7 @@ namespace ImageRecognition
 			}
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return byResult;
 		}//GrayToBlackWhite(byte p_Threshold)
 
@@ -1490,7 +1488,7 @@ namespace ImageRecognition
 
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return byResult;
 		}//GrayToBlackWhite(byte p_Threshold)
 
@@ -1538,7 +1536,7 @@ namespace ImageRecognition
 
 				dtEndTime=DateTime.Now;
 				TimeSpan ts=dtEndTime-dtBeginTime;
-				strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":清除左边的黑边结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+				strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":清除左边的黑边结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 				return blnResult;
 			}
 			catch(Exception)
@@ -1615,7 +1613,7 @@ namespace ImageRecognition
 				//找出当前点的周边8点
 				Point[] points=this.GetAroundPoint(point);
 				//取得原图颜色像素值
-				for(int i=0;i<7;i++)
+				for(int i=0;i<8;i++)
 				{
 					int x=points[i].X;
 					int y=points[i].Y;
@@ -1625,7 +1623,7 @@ namespace ImageRecognition
 						PendingFillPoints.Enqueue(new Point(x,y));
 						byFilledTag[y,x]=1;	//干上已填充的标记
 					}
-				}//for(int i=0;i<7;i++)
+				}//for(int i=0;i<8;i++)
 			}//while
 
 		}//FillRegion()
@@ -1759,7 +1757,7 @@ namespace ImageRecognition
 
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":变形结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":变形结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult;
 		}//Transmute()
 		#endregion
@@ -1777,9 +1775,9 @@ namespace ImageRecognition
 			strLog.Append(dtBeginTime.ToString("HH:mm:ss.fff")+":查找最大的区域开始\r\n");
 
 			Point point=new Point(0,0);
-			// The traced border can hold at most twice (width+height) points. FindRegion writes
-			// into this array without checking its length.
-			this.aryPathPoints=(Point[])Array.CreateInstance(point.GetType(),(intWidth+intHeight)*2);
+			// The depth-first trace visits each pixel at most once, so the array holds one point
+			// per pixel. FindRegion writes into it without checking its length.
+			this.aryPathPoints=(Point[])Array.CreateInstance(point.GetType(),intWidth*intHeight);
 			int row=intHeight/2;
 			int col=0;
 
@@ -1822,7 +1820,7 @@ namespace ImageRecognition
 			}
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":查找最大的区域结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":查找最大的区域结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult;
 		}//FindMaxRegion()
 
@@ -1912,54 +1910,78 @@ namespace ImageRecognition
 			for(int col=this.pntLeftTop.X;col<intWidth;col++)
 			{
 				// The edge is drawn with the angle used as the slope. This is close to the tangent
-				// only for small angles. Row and column are not clamped, so a steep angle can
-				// index outside byShowMap.
+				// only for small angles. Points where the extended line leaves the image are not
+				// drawn.
 				int row=this.pntLeftTop.Y-Convert.ToInt32((col-this.pntLeftTop.X)*value1);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (row>=0 && row<intHeight)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 			for(int col=this.pntLeftTop.X;col>=0;col--)
 			{
 				int row=this.pntLeftTop.Y-Convert.ToInt32((col-this.pntLeftTop.X)*value1);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (row>=0 && row<intHeight)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 
 			for(int col=this.pntLeftBottom.X;col<intWidth;col++)
 			{
 				int row=this.pntLeftBottom.Y-Convert.ToInt32((col-this.pntLeftBottom.X)*value3);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (row>=0 && row<intHeight)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 			for(int col=this.pntLeftBottom.X;col>=0;col--)
 			{
 				int row=this.pntLeftBottom.Y-Convert.ToInt32((col-this.pntLeftBottom.X)*value3);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (row>=0 && row<intHeight)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 
 			for(int row=this.pntLeftTop.Y;row<intHeight;row++)
 			{
 				int col=this.pntLeftTop.X+Convert.ToInt32((row-this.pntLeftTop.Y)*value4);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (col>=0 && col<intWidth)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 			for(int row=this.pntLeftTop.Y;row>=0;row--)
 			{
 				int col=this.pntLeftTop.X+Convert.ToInt32((row-this.pntLeftTop.Y)*value4);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (col>=0 && col<intWidth)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 
 			for(int row=this.pntRightTop.Y;row<intHeight;row++)
 			{
 				int col=this.pntRightTop.X+Convert.ToInt32((row-this.pntRightTop.Y)*value2);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (col>=0 && col<intWidth)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 			for(int row=this.pntRightTop.Y;row>=0;row--)
 			{
 				int col=this.pntRightTop.X+Convert.ToInt32((row-this.pntRightTop.Y)*value2);
-				byShowMap[row,col]=FRAMECOLOR;
+				if (col>=0 && col<intWidth)
+				{
+					byShowMap[row,col]=FRAMECOLOR;
+				}
 			}
 
 			blnResult=true;
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":查找四个顶点结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":查找四个顶点结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			
 			return blnResult;
 		}//GetFourVertexes()
@@ -2067,7 +2089,7 @@ namespace ImageRecognition
 			pntEnd=(Point)aryPathPoints[p_EndIndex];
 			pntStart=(Point)aryPathPoints[p_StartIndex];
 			double intAC=Math.Sqrt((pntEnd.X-pntStart.X)*(pntEnd.X-pntStart.X)+(pntEnd.Y-pntStart.Y)*(pntEnd.Y-pntStart.Y));
-			Point[] Arysharp = new Point [10];
+			Point[] Arysharp = new Point [p_EndIndex-p_StartIndex+1];
 
 			int intArysize=0;
 			// Only the middle two-thirds of the index range are scanned, in steps of 3. This skips
@@ -2357,7 +2379,7 @@ namespace ImageRecognition
 			blnResult=true;
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":旋转结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":旋转结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult;
 		}//Rotation()
 
@@ -2784,7 +2806,7 @@ namespace ImageRecognition
 
 				dtEndTime=DateTime.Now;
 				TimeSpan ts=dtEndTime-dtBeginTime;
-				strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":得到边框外缘上的点结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+				strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":得到边框外缘上的点结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 				return blnResult=true;
 			}
 			catch (IndexOutOfRangeException)
@@ -3067,7 +3089,7 @@ namespace ImageRecognition
 
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":识别出结果结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":识别出结果结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 			return blnResult;
 		}//GetResult()
 
@@ -3533,7 +3555,7 @@ namespace ImageRecognition
 			}//for (int i = 0; i < intRowCount ; i++)
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
-			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":校正镜头结束,耗时"+ts.Milliseconds.ToString()+"毫秒\r\n\r\n");
+			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":校正镜头结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
 		}//Calibration()
 		#endregion
 
@@ -3585,6 +3607,7 @@ namespace ImageRecognition
 			//将内存流更新，当前的位置等于Length的长度
 			memoryStream.Flush();
 			//创建新的图像
+			bmpResult.Dispose();
 			bmpResult=new Bitmap(memoryStream);
 			
 			return bmpResult;
@@ -3656,6 +3679,7 @@ namespace ImageRecognition
 			//将内存流更新，当前的位置等于Length的长度
 			memoryStream.Flush();
 			//创建新的图像
+			bmpResult.Dispose();
 			bmpResult=new Bitmap(memoryStream);
 			
 			return bmpResult;
@@ -3729,6 +3753,7 @@ namespace ImageRecognition
 			//将内存流更新，当前的位置等于Length的长度
 			memoryStream.Flush();
 			//创建新的图像
+			bmpResult.Dispose();
 			bmpResult=new Bitmap(memoryStream);
 			
 			return bmpResult;

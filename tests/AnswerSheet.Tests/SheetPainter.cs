@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using AnswerSheet;
 
 namespace AnswerSheet.Tests
@@ -15,9 +16,12 @@ namespace AnswerSheet.Tests
 
         /// <summary>
         /// p_Values holds one character for each item of the card's SingleItems, in order:
-        /// a digit or a letter marks that option, '-' leaves the item blank.
+        /// a digit or a letter marks that option, '-' leaves the item blank. The page can lie
+        /// p_Up pixels higher and turned by p_Skew degrees about its centre, and the frame's top
+        /// edge can be ragged (a black tooth two pixels high above every other pixel of it).
         /// </summary>
-        public static void Paint(clsAnswerCardAnalyzer p_Card, string p_Values, string p_File)
+        public static void Paint(clsAnswerCardAnalyzer p_Card, string p_Values, string p_File,
+            float p_Skew = 0, int p_Up = 0, bool p_Ragged = false)
         {
             int rows = p_Card.RowCount, cols = p_Card.ColCount;
             int sr = (Y1 - Y0) / (rows + 2), sc = (X1 - X0) / (cols + 2);
@@ -25,6 +29,11 @@ namespace AnswerSheet.Tests
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.Clear(Color.White);
+                g.TranslateTransform(320, 240 - p_Up);
+                g.RotateTransform(p_Skew);
+                g.TranslateTransform(-320, -240);
+                for (int x = X0; p_Ragged && x <= X1; x += 2)
+                    g.FillRectangle(Brushes.Black, x, Y0 - 2, 1, 2);
                 g.FillRectangle(Brushes.Black, X0, Y0, X1 - X0 + 1, Y1 - Y0 + 1);
                 g.FillRectangle(Brushes.White, X0 + Frame, Y0 + Frame, X1 - X0 + 1 - 2 * Frame, Y1 - Y0 + 1 - 2 * Frame);
                 g.FillRectangle(Brushes.Black, X0, Y0, System.Math.Min(sr, sc) + 2, System.Math.Min(sr, sc) + 2);
@@ -47,6 +56,25 @@ namespace AnswerSheet.Tests
                     }
                 }
                 bmp.Save(p_File, ImageFormat.Bmp);
+            }
+        }
+
+        /// <summary>Saves a copy of a 640x480 sheet as an uncompressed 16-bit (5-5-5) BMP.</summary>
+        public static void SaveAs16Bit(string p_Source, string p_File)
+        {
+            using (Bitmap bmp = new Bitmap(p_Source))
+            using (BinaryWriter w = new BinaryWriter(File.Create(p_File)))
+            {
+                int size = 640 * 480 * 2;
+                w.Write((short)0x4D42); w.Write(54 + size); w.Write(0); w.Write(54);
+                w.Write(40); w.Write(640); w.Write(480); w.Write((short)1); w.Write((short)16);
+                w.Write(0); w.Write(size); w.Write(new byte[16]);
+                for (int y = 479; y >= 0; y--)
+                    for (int x = 0; x < 640; x++)
+                    {
+                        Color c = bmp.GetPixel(x, y);
+                        w.Write((short)((c.R >> 3) << 10 | (c.G >> 3) << 5 | c.B >> 3));
+                    }
             }
         }
 
