@@ -117,34 +117,31 @@ namespace AnswerSheet.Tests
                 program.Click("cmdFindByStudent_No_Click");
                 Assert.Equal("查无此人！", program.Dialogs.Last);
 
-                // 修改 (clicked twice): question 1 D -> A (the key), then 保存退出 recomputes and saves the sheet.
+                // 详细情况 of the selected sheet: 修改 clicked p_Clicks times, question 1 set to p_Key, then
+                // 保存退出 recomputes and saves the sheet.
+                Action<int, string> modify = (p_Clicks, p_Key) =>
+                {
+                    program.Dialogs.OnDialog = form =>
+                    {
+                        program.Dialogs.OnDialog = null;
+                        for (int i = 0; i < p_Clicks; i++) Field<Button>(form, "cmdModify").PerformClick();
+                        form.ValidateChildren();
+                        Field<DataTable>(form, "dtAnswerSheet").Select("question_no = 1")[0]["key"] = p_Key;
+                        Field<Button>(form, "cmdOK").PerformClick();
+                    };
+                    program.Click("cmdDetail_Click");
+                };
+                // 修改 clicked twice: question 1 D -> A (the key).
                 grid.UnSelect(1);
                 grid.Select(0);
-                program.Dialogs.OnDialog = form =>
-                {
-                    program.Dialogs.OnDialog = null;
-                    Field<Button>(form, "cmdModify").PerformClick();
-                    Field<Button>(form, "cmdModify").PerformClick();
-                    form.ValidateChildren();
-                    Field<DataTable>(form, "dtAnswerSheet").Select("question_no = 1")[0]["key"] = "A";
-                    Field<Button>(form, "cmdOK").PerformClick();
-                };
-                program.Click("cmdDetail_Click");
+                modify(2, "A");
                 Assert.Equal("20417 Li A 30+0=30;20418 Han A 100+5=105;", Rows(program));
                 Assert.Equal("30", Db("SELECT total_score FROM T_ScoreBook WHERE student_no = '20417'"));
                 Assert.Equal("True", Db("SELECT isright FROM T_AnswerSheet a JOIN T_ScoreBook s ON a.answersheet_id = s.answersheet_id WHERE student_no = '20417' AND question_no = 1"));
 
                 // A later edit of another sheet changes that sheet alone: the closed form rescores nothing.
                 grid.Select(1);
-                program.Dialogs.OnDialog = form =>
-                {
-                    program.Dialogs.OnDialog = null;
-                    Field<Button>(form, "cmdModify").PerformClick();
-                    form.ValidateChildren();
-                    Field<DataTable>(form, "dtAnswerSheet").Select("question_no = 1")[0]["key"] = "D";
-                    Field<Button>(form, "cmdOK").PerformClick();
-                };
-                program.Click("cmdDetail_Click");
+                modify(1, "D");
                 Assert.Equal("20417 Li A 30+0=30;20418 Han A 90+5=95;", Rows(program));
 
                 grid.UnSelect(1);
