@@ -46,7 +46,7 @@ namespace AnswerSheet
         {
             ExceptionPolicy.HandleException(t.Exception, "Global Policy");
 
-            MessageBox.Show((string) (t.Exception.Message + '\r' + '\r' + (sender == null ? "" : sender.ToString())),
+            MessageBox.Show(t.Exception.Message + '\r' + '\r' + (sender == null ? "" : sender.ToString()),
                 "AnswerSheet Encountered a Problem",  
                 MessageBoxButtons.OK, MessageBoxIcon.Error, 
                 MessageBoxDefaultButton.Button1, 

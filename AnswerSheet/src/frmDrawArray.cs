@@ -180,11 +180,11 @@ namespace AnswerSheet
 
 		private void frmDrawArray_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			// intRow is taken from X and intCol from Y, so the title's "X=" shows the column
-			// index. With no scroll, X 37 gives 7.
-			intRow=(e.X-this.AutoScrollPosition.X)/intColWidth;
-			intCol=(e.Y-this.AutoScrollPosition.Y)/intRowHeight;
-			this.Text="X="+intRow.ToString()+"    Y="+intCol.ToString();
+			// The title's "X=" shows the column index and "Y=" the row index. With no scroll,
+			// X 37 gives 7.
+			intCol=(e.X-this.AutoScrollPosition.X)/intColWidth;
+			intRow=(e.Y-this.AutoScrollPosition.Y)/intRowHeight;
+			this.Text="X="+intCol.ToString()+"    Y="+intRow.ToString();
 		}
 
 
