@@ -594,15 +594,15 @@ namespace AnswerSheet
 					}
 				}
 			}
-			catch (ImageCardException exm)
+			catch (ImageCardException ex)
 			{
-				strInfo = "不能校正！\r\n原因：" + exm.Message;
+				strInfo = "不能校正！\r\n原因：" + ex.Message;
 			}
-			catch (Exception exn)
+			catch (Exception ex)
 			{
 				// Offsets that push the grid or the warp past the picture end up here as an index
 				// out of range.
-				strInfo = "不能校正！\r\n原因：偏移量过大，选项框超出了图像范围。\r\n详细信息：" + exn.Message;
+				strInfo = "不能校正！\r\n原因：偏移量过大，选项框超出了图像范围。\r\n详细信息：" + ex.Message;
 			}
 			finally
 			{

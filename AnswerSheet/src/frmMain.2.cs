@@ -420,8 +420,8 @@ namespace AnswerSheet
             strAppName = System.Configuration.ConfigurationManager.AppSettings["Application Name"];
 
             mySplash = new frmSplash("PROFESSIONAL");
-            (mySplash as Form).Opacity = 1.2;
-            (mySplash as Form).Show();
+            mySplash.Opacity = 1.2;
+            mySplash.Show();
             // timSplash fades the splash over 10 ticks and counts them in intSplashCount.
             intSplashCount = 0;	
 
@@ -452,7 +452,7 @@ namespace AnswerSheet
             // The text starts scrolling again once its right end has moved past the left edge,
             // which is why the lower bound is minus the text width.
             intDisplayRange_Left = -System.Convert.ToInt32(AreaSize.Width); //显示区域的x下限
-            intDisplayRange_Right = System.Convert.ToInt32(sbpInfo.Width); //显示区域的x上限
+            intDisplayRange_Right = sbpInfo.Width; //显示区域的x上限
             intX_DisplayStart = 10;  //开始显示自动滚动字符串的X坐标
             // The string is centred vertically in the status bar, then shifted down 4 pixels.
             intY_DisplayStart = Convert.ToInt32((stbMain.Height - AreaSize.Height) / 2) + 4; //开始显示自动滚动字符串的Y坐标

@@ -648,10 +648,10 @@ namespace AnswerSheet
             {
                 string strRowOffset = myIniFile.ReadValue(cboAnswerCard.Text
                     + ":" + strOperateModuleName, "RowOffset");
-                string[] aryRowOfset = strRowOffset.Split(',');
-                for (int i = 0; i < aryRowOfset.Length; i++)
+                string[] aryRowOffsetText = strRowOffset.Split(',');
+                for (int i = 0; i < aryRowOffsetText.Length; i++)
                 {
-                    aryRowOffset[i] = System.Convert.ToInt32(aryRowOfset[i]);
+                    aryRowOffset[i] = System.Convert.ToInt32(aryRowOffsetText[i]);
                 }
             }
             catch
@@ -662,10 +662,10 @@ namespace AnswerSheet
             {
                 string strColOffset = myIniFile.ReadValue(cboAnswerCard.Text
                     + ":" + strOperateModuleName, "ColOffset");
-                string[] aryColOfset = strColOffset.Split(',');
-                for (int j = 0; j < aryColOfset.Length; j++)
+                string[] aryColOffsetText = strColOffset.Split(',');
+                for (int j = 0; j < aryColOffsetText.Length; j++)
                 {
-                    aryColOffset[j] = System.Convert.ToInt32(aryColOfset[j]);
+                    aryColOffset[j] = System.Convert.ToInt32(aryColOffsetText[j]);
                 }
             }
             catch

@@ -65,9 +65,9 @@ namespace AnswerSheet
 			ofdImportFile.Filter = "图像文件 (*.BMP;*.JPG;*.TIF)|*.BMP;*.JPG;*.TIF";
             arySelectImageFiles.Clear();
 			
-			DialogResult result1 = ofdImportFile.ShowDialog();
+			DialogResult drResult = ofdImportFile.ShowDialog();
 			
-			if(result1 == DialogResult.OK)
+			if(drResult == DialogResult.OK)
 			{
 				for (int i = 0; i < ofdImportFile.FileNames.Length; i++)
 				{
@@ -194,9 +194,9 @@ namespace AnswerSheet
 
 				// The map is passed by ref, so the calibration dialog can replace the array the
 				// card owns.
-				byte[,] ary = myImageCard.byMap;
+				byte[,] byMap = myImageCard.byMap;
 				
-				frmCalibration myFrmCalibration = new frmCalibration(myImageCard, ref ary, intMaxOffsetTop, intMaxOffsetBottom, intMaxOffsetLeft, intMaxOffsetRight, aryRowOffset, aryColOffset, intBeplasterPercent);
+				frmCalibration myFrmCalibration = new frmCalibration(myImageCard, ref byMap, intMaxOffsetTop, intMaxOffsetBottom, intMaxOffsetLeft, intMaxOffsetRight, aryRowOffset, aryColOffset, intBeplasterPercent);
 				if (myFrmCalibration.ShowDialog() == DialogResult.Yes)
 				{
 					this.intMaxOffsetTop = myFrmCalibration.intMaxOffsetTop;
@@ -672,7 +672,7 @@ namespace AnswerSheet
 				// throws if the rectangle leaves the captured frame.
 				Rectangle rec = new Rectangle(myFrmBecloud.TransparentRectangle.Left * 2, myFrmBecloud.TransparentRectangle.Top * 2, myFrmBecloud.TransparentRectangle.Width * 2, myFrmBecloud.TransparentRectangle.Height * 2);
 				
-				Bitmap bmpTemp = (Bitmap)((Bitmap)myImage).Clone(rec, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+				Bitmap bmpTemp = ((Bitmap)myImage).Clone(rec, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
 				bmpTemp.Save(txtSavePath.Text + "/Current.BMP", System.Drawing.Imaging.ImageFormat.Bmp);
 
@@ -748,11 +748,11 @@ namespace AnswerSheet
 		// 阅卷方式为批阅
 		private void BatchRecognitionAnswerSheets() 
 		{
-			int intTemp = 0;
+			int intProcessedCount = 0;
 			for (int i = 0; i < this.arySelectImageFiles.Count; i++)
 			{
 				// A click during DoEvents changes the button text, and this check stops the batch.
-				// intTemp then holds the number of files processed and decides which message is
+				// intProcessedCount then holds the number of files processed and decides which message is
 				// shown below.
 				if (cmdBeginAndPause.Text != "停止阅卷")
 				{
@@ -760,8 +760,8 @@ namespace AnswerSheet
 				}
 				else
 				{
-					intTemp = i + 1;
-					txtInfo.Text = "共选择了" + this.arySelectImageFiles.Count.ToString() + "个文件\r\n\r\n正在处理第" + intTemp.ToString() + "个文件：\r\n" + Path.GetFileName(this.arySelectImageFiles[i].ToString()) + "\r\n";
+					intProcessedCount = i + 1;
+					txtInfo.Text = "共选择了" + this.arySelectImageFiles.Count.ToString() + "个文件\r\n\r\n正在处理第" + intProcessedCount.ToString() + "个文件：\r\n" + Path.GetFileName(this.arySelectImageFiles[i].ToString()) + "\r\n";
 					strFullCurrentFileName = arySelectImageFiles[i].ToString();
 					// The previous file's picture is released with its file.
 					if (picMain.Image != null) picMain.Image.Dispose();
@@ -779,13 +779,13 @@ namespace AnswerSheet
 				}
 			}
 
-			if (intTemp == this.arySelectImageFiles.Count)
+			if (intProcessedCount == this.arySelectImageFiles.Count)
 			{
 				txtInfo.Text = "共选择了" + this.arySelectImageFiles.Count.ToString() + "个文件\r\n\r\n已全部处理完毕，阅卷结束！";
 			}
 			else
 			{
-				txtInfo.Text = "共选择了" + this.arySelectImageFiles.Count.ToString() + "个文件\r\n\r\n已处理了" + intTemp.ToString() + "个文件\r\n阅卷被中止！";
+				txtInfo.Text = "共选择了" + this.arySelectImageFiles.Count.ToString() + "个文件\r\n\r\n已处理了" + intProcessedCount.ToString() + "个文件\r\n阅卷被中止！";
 			}
 
 			pgbWait.Visible = false;			

@@ -431,19 +431,19 @@ namespace AnswerSheet
                 dgdBadImage.BackgroundColor = Color.LightGray;
 
 
-                DataGridColumnStyle dgcsStudent_No = new DataGridTextBoxColumn();
-                dgcsStudent_No.MappingName = "filename";
-                dgcsStudent_No.HeaderText = "文件名";
-                dgcsStudent_No.Width = 80;
-                dgcsStudent_No.Alignment = HorizontalAlignment.Left;
-                myDataGridTableStyle.GridColumnStyles.Add(dgcsStudent_No);
+                DataGridColumnStyle dgcsFileName = new DataGridTextBoxColumn();
+                dgcsFileName.MappingName = "filename";
+                dgcsFileName.HeaderText = "文件名";
+                dgcsFileName.Width = 80;
+                dgcsFileName.Alignment = HorizontalAlignment.Left;
+                myDataGridTableStyle.GridColumnStyles.Add(dgcsFileName);
 
-                DataGridColumnStyle dgcsStudent_Name = new DataGridTextBoxColumn();
-                dgcsStudent_Name.MappingName = "reason";
-                dgcsStudent_Name.HeaderText = "原因";
-                dgcsStudent_Name.Width = 190;
-                dgcsStudent_Name.Alignment = HorizontalAlignment.Left;
-                myDataGridTableStyle.GridColumnStyles.Add(dgcsStudent_Name);
+                DataGridColumnStyle dgcsReason = new DataGridTextBoxColumn();
+                dgcsReason.MappingName = "reason";
+                dgcsReason.HeaderText = "原因";
+                dgcsReason.Width = 190;
+                dgcsReason.Alignment = HorizontalAlignment.Left;
+                myDataGridTableStyle.GridColumnStyles.Add(dgcsReason);
             
                 dgdBadImage.TableStyles.Add(myDataGridTableStyle);
             }
@@ -622,9 +622,9 @@ namespace AnswerSheet
 				{
 					intSelectID=intI;
 					AnswerSheetDataSet.ScoreBookRow MyScoreBookRow = (AnswerSheetDataSet.ScoreBookRow)ds.ScoreBook.DefaultView[intI].Row;
-					AnswerSheetDataSet.AnswerSheetDataTable MyAnswerSheetDT = (AnswerSheetDataSet.AnswerSheetDataTable)ds.AnswerSheet;
-					AnswerSheetDataSet.StudentDataTable MyStudentDT = (AnswerSheetDataSet.StudentDataTable)ds.Student;
-					AnswerSheetDataSet.KeyDataTable MyKeyDT = (AnswerSheetDataSet.KeyDataTable)ds.Key;
+					AnswerSheetDataSet.AnswerSheetDataTable MyAnswerSheetDT = ds.AnswerSheet;
+					AnswerSheetDataSet.StudentDataTable MyStudentDT = ds.Student;
+					AnswerSheetDataSet.KeyDataTable MyKeyDT = ds.Key;
 
 
 					//清空临时数据用的记录集
@@ -733,9 +733,9 @@ namespace AnswerSheet
 			ds.AnswerSheet.AcceptChanges();
 
 
-			AnswerSheetDataSet.AnswerSheetDataTable MyAnswerSheetDT = (AnswerSheetDataSet.AnswerSheetDataTable)ds.AnswerSheet;
-			AnswerSheetDataSet.StudentDataTable MyStudentDT = (AnswerSheetDataSet.StudentDataTable)ds.Student;
-			AnswerSheetDataSet.KeyDataTable MyKeyDT = (AnswerSheetDataSet.KeyDataTable)ds.Key;
+			AnswerSheetDataSet.AnswerSheetDataTable MyAnswerSheetDT = ds.AnswerSheet;
+			AnswerSheetDataSet.StudentDataTable MyStudentDT = ds.Student;
+			AnswerSheetDataSet.KeyDataTable MyKeyDT = ds.Key;
 
 			//把要添加的记录传递到frmDetail窗体
 			frmDetail myfrmDetail = new frmDetail(ref NewScoreBookRow, ref MyAnswerSheetDT, ref MyStudentDT, ref MyKeyDT, txtSavePath.Text,"Add");
@@ -803,10 +803,10 @@ namespace AnswerSheet
 				ShowPassFlag(false, strImageErrorInfo);
 				return false;
 			}
-			catch (Exception exy)
+			catch (Exception ex)
 			{
 				picResult.Image = picResult.ErrorImage;
-				strImageErrorInfo = "不能识别答题卡！\r\n原因：识别过程中发生未知异常。\r\n详细信息："+exy.Message;
+				strImageErrorInfo = "不能识别答题卡！\r\n原因：识别过程中发生未知异常。\r\n详细信息："+ex.Message;
 				ShowPassFlag(false, strImageErrorInfo);
 				return false;
 			}
@@ -820,7 +820,7 @@ namespace AnswerSheet
 					byte bytCurrentIterantThreshold = myImageCard.GetIterativeThreshold(ref myImageCard.intGrayDistribution, myImageCard.GrayAverage);
 
 					//intThreshold <== 从右侧实时调得的经验值
-					intThreshold = (int)byCurrentThreshold + (myImageCard.GrayAverage - bytCurrentIterantThreshold) * myImageCard.GrayAverage / 255;
+					intThreshold = byCurrentThreshold + (myImageCard.GrayAverage - bytCurrentIterantThreshold) * myImageCard.GrayAverage / 255;
 					if (intThreshold > 255)
 					{
 						intThreshold = 255;
@@ -837,9 +837,9 @@ namespace AnswerSheet
 					byte bytCurrentIterantThreshold = myImageCard.GetIterativeThreshold(ref myImageCard.intGrayDistribution, myImageCard.GrayAverage);
 					// Maps the 0–255 iterative threshold onto the control's range, so the manual
 					// control starts near the automatic value.
-					nudThreshold.Value = Convert.ToByte((decimal)bytCurrentIterantThreshold * (nudThreshold.Maximum - nudThreshold.Minimum) / (new System.Decimal(255)) + nudThreshold.Minimum);
+					nudThreshold.Value = Convert.ToByte((decimal)bytCurrentIterantThreshold * (nudThreshold.Maximum - nudThreshold.Minimum) / 255 + nudThreshold.Minimum);
 
-					intThreshold = (int)bytCurrentIterantThreshold + (myImageCard.GrayAverage - bytCurrentIterantThreshold) * myImageCard.GrayAverage / 255;
+					intThreshold = bytCurrentIterantThreshold + (myImageCard.GrayAverage - bytCurrentIterantThreshold) * myImageCard.GrayAverage / 255;
 
 					myImageCard.GrayToBlackWhite_ThreeValue(bytCurrentIterantThreshold, Convert.ToByte(intThreshold));
 				}
@@ -923,15 +923,15 @@ namespace AnswerSheet
 				}
                 return bleReturn;
 			}
-			catch (ImageCardException exm)
+			catch (ImageCardException ex)
 			{
-				strImageErrorInfo = "不能识别答题卡！\r\n原因："+exm.Message;
+				strImageErrorInfo = "不能识别答题卡！\r\n原因："+ex.Message;
 				ShowPassFlag(false, strImageErrorInfo);
 				return false;
 			}
-			catch (Exception exn)
+			catch (Exception ex)
 			{
-				strImageErrorInfo = "不能识别答题卡！\r\n原因：识别过程中发生未知异常。\r\n详细信息："+exn.Message;
+				strImageErrorInfo = "不能识别答题卡！\r\n原因：识别过程中发生未知异常。\r\n详细信息："+ex.Message;
 				ShowPassFlag(false, strImageErrorInfo);
 				return false;
 			}

@@ -905,7 +905,7 @@ namespace AnswerSheet
 			// Indices are gathered from the highest down. Deleting a row removes it from the
 			// default view and shifts every later index, so deleting in descending order keeps the
 			// remaining indices valid.
-			int i = ((CurrencyManager)BindingContext[ds.Student]).Count - 1;
+			int i = BindingContext[ds.Student].Count - 1;
 			for (; i >= 0; i--)
 			{
 				if (dgdStudent.IsSelected(i))

@@ -21,7 +21,7 @@ namespace AnswerSheet
 		/// </summary>
 		private bool ExportStudentToFile(string p_File)
 		{
-			bool a=false;
+			bool bleReturnValue=false;
 			try
 			{
 				using(StreamWriter sw=new StreamWriter(p_File,false,System.Text.Encoding.Default))
@@ -46,13 +46,13 @@ namespace AnswerSheet
 					}
 					sw.Close();
 				}
-			    a=true;
+			    bleReturnValue=true;
 			}
 			catch
 			{
 				MessageBox.Show ("导出考生名册到" + p_File + "时出错！","警告：",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 			}
-			return a;
+			return bleReturnValue;
 		}
 
 		private void cmdSaveStudent_Click(object sender, System.EventArgs e)
@@ -327,7 +327,7 @@ namespace AnswerSheet
 		/// </summary>
 		private bool ImportKeyFromFile(string p_File)
 		{
-			bool a=false;
+			bool bleReturnValue=false;
 			int intAreaNo;
 			if(this.rdbIsAB.Checked)
 				intAreaNo=5;
@@ -361,7 +361,7 @@ namespace AnswerSheet
 					}
 				}
 				FromKeyToOptionBatch();
-				a=true;
+				bleReturnValue=true;
 			}
 			catch
 			{
@@ -371,7 +371,7 @@ namespace AnswerSheet
 			// This runs even after a failed import, so the table is always padded to the card's
 			// question list.
 			AutoCreateKeies();
-			return a;
+			return bleReturnValue;
 		
 		}
 
@@ -447,7 +447,7 @@ namespace AnswerSheet
 		/// </summary>
 		private bool  ExportKeyToFile(string p_File)
 		{
-			bool a=false;
+			bool bleReturnValue=false;
 			try
 			{
 				using (StreamWriter sw=new StreamWriter(p_File,false,System.Text.Encoding.Default))
@@ -476,14 +476,14 @@ namespace AnswerSheet
 					}
 					
 					sw.Close();
-					a=true;
+					bleReturnValue=true;
 				}
 			}
 			catch
 			{
 				MessageBox.Show ("导出标准答案到" + p_File + "时出错！","警告：",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 			}
-			return a;
+			return bleReturnValue;
 		}
 
 		private void cmdSaveKey_Click(object sender, System.EventArgs e)
@@ -648,7 +648,7 @@ namespace AnswerSheet
 				// The key is uppercased before matching, so "ab" is accepted as "AB".
 				args.ProposedValue=args.ProposedValue.ToString().ToUpper();
 				string strRegex=GetKeyRegexString(args.Row);
-				if (Regex.IsMatch(args.ProposedValue.ToString(), strRegex.ToString()))
+				if (Regex.IsMatch(args.ProposedValue.ToString(), strRegex))
 				{
 				    // The handler is detached so that writing the check boxes does not re-enter
 				    // this method through the option-column branch.

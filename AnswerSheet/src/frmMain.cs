@@ -318,7 +318,7 @@ namespace AnswerSheet
                     
 
                     //将此消息传给下一个观察链中的窗口
-                    SendMessage((IntPtr)nextClipboardViewer, m.Msg, m.WParam, m.LParam);
+                    SendMessage(nextClipboardViewer, m.Msg, m.WParam, m.LParam);
                     // Each viewer in the chain must forward WM_DRAWCLIPBOARD. If this forward is
                     // dropped, later viewers stop hearing about clipboard changes.
                     break;
@@ -327,10 +327,10 @@ namespace AnswerSheet
                     // When the viewer being removed is our direct successor, we splice it out by
                     // taking its own successor from LParam. Otherwise the message is forwarded so
                     // the right viewer can update its link.
-                    if (m.WParam == (IntPtr)nextClipboardViewer)
-                    nextClipboardViewer = (IntPtr)m.LParam;
+                    if (m.WParam == nextClipboardViewer)
+                    nextClipboardViewer = m.LParam;
                     else
-                        SendMessage((IntPtr)nextClipboardViewer, m.Msg, m.WParam, m.LParam);
+                        SendMessage(nextClipboardViewer, m.Msg, m.WParam, m.LParam);
                     // The chain message is not passed to base.WndProc either, as it has already
                     // been dealt with here.
                     break;
