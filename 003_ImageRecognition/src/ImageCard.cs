@@ -1265,7 +1265,6 @@ namespace ImageRecognition
 		/// <param name="p_Threshold">阀值，此数字以下的变为黑色，以上的变为白色</param>
 		public bool GrayToBlackWhite(byte p_Threshold)
 		{
-			bool blnResult=false;
 			//将灰度转换为黑白色
 			dtBeginTime=DateTime.Now;
 			strLog.Append(dtBeginTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)开始\r\n");
@@ -1294,7 +1293,7 @@ namespace ImageRecognition
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
 			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度二值化(0为黑,1为白)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
-			return blnResult=true;
+			return true;
 		}//GrayToBlackWhite(byte p_Threshold)
 
 		
@@ -1305,7 +1304,6 @@ namespace ImageRecognition
 		/// <param name="p_SecondThreshold">二值化处理的上限值</param>
 		public bool GrayToBlackWhite_ThreeValue(byte p_Threshold,byte p_SecondThreshold)
 		{
-			bool blnResult=false;
 			//将灰度转换为黑白色
 			dtBeginTime=DateTime.Now;
 			strLog.Append(dtBeginTime.ToString("HH:mm:ss.fff")+":将灰度三值化(0为黑,1为白,80为待定)开始\r\n");
@@ -1340,7 +1338,7 @@ namespace ImageRecognition
 			dtEndTime=DateTime.Now;
 			TimeSpan ts=dtEndTime-dtBeginTime;
 			strLog.Append(dtEndTime.ToString("HH:mm:ss.fff")+":将灰度三值化(0为黑,1为白,80为待定)结束,耗时"+ts.TotalMilliseconds.ToString("0")+"毫秒\r\n\r\n");
-			return blnResult=true;
+			return true;
 		}//GrayToBlackWhite_ThreeValue(byte p_Threshold)
 
 		/// <summary>
@@ -1406,7 +1404,7 @@ namespace ImageRecognition
 			byShowMap=new byte[intHeight,intWidth];
 			byte[,] byResult=new byte[intHeight,intWidth];
 
-			int iMaxHeight=intWidth-1;
+			int iMaxHorizontal=intWidth-1;
 			int iMaxVertical=intHeight-1;
 			//对图像的边沿进行处理
 			for(int i=0; i<intWidth; i++)
@@ -1446,15 +1444,15 @@ namespace ImageRecognition
 					byResult[j,0]=0;
 					byShowMap[j,0]=0;
 				}
-				if (byGray[j,iMaxHeight]>p_Threshold)
+				if (byGray[j,iMaxHorizontal]>p_Threshold)
 				{//为白色
-					byResult[j,iMaxHeight]=1;
-					byShowMap[j,iMaxHeight]=255;
+					byResult[j,iMaxHorizontal]=1;
+					byShowMap[j,iMaxHorizontal]=255;
 				}
 				else
 				{//为黑色
-					byResult[j,iMaxHeight]=0;
-					byShowMap[j,iMaxHeight]=0;
+					byResult[j,iMaxHorizontal]=0;
+					byShowMap[j,iMaxHorizontal]=0;
 				}
 			}
 
@@ -2082,12 +2080,12 @@ namespace ImageRecognition
 		/// <returns>顶点的坐标</returns>
 		private Point FindVertex(int p_StartIndex,int p_EndIndex)
 		{
-			int intDistance,intMin=180;
+			int intAngle,intMin=180;
 			int j1=0;
 
 			Point pntStart,pntEnd,pntTemp;
-			pntEnd=(Point)aryPathPoints[p_EndIndex];
-			pntStart=(Point)aryPathPoints[p_StartIndex];
+			pntEnd=aryPathPoints[p_EndIndex];
+			pntStart=aryPathPoints[p_StartIndex];
 			double intAC=Math.Sqrt((pntEnd.X-pntStart.X)*(pntEnd.X-pntStart.X)+(pntEnd.Y-pntStart.Y)*(pntEnd.Y-pntStart.Y));
 			Point[] Arysharp = new Point [p_EndIndex-p_StartIndex+1];
 
@@ -2099,18 +2097,18 @@ namespace ImageRecognition
 			//查找角度最小的点
 			for ( int curpos= p_StartIndex+intScan ;curpos< p_EndIndex-intScan ;curpos+=3)
 			{
-				pntTemp=(Point)aryPathPoints[curpos];
+				pntTemp=aryPathPoints[curpos];
 				// This is the angle at the candidate point between the two side midpoints. The
 				// sharpest angle marks the corner.
-				intDistance = GetAngleFromThreePoint(pntEnd,pntTemp,pntStart,intAC);
-				if (intMin > intDistance)
+				intAngle = GetAngleFromThreePoint(pntEnd,pntTemp,pntStart,intAC);
+				if (intMin > intAngle)
 				{
-					intMin = intDistance;
+					intMin = intAngle;
 					Arysharp[0] = pntTemp;
 					intArysize = 1;
 					j1 = 0;
 				}
-				else if(intMin == intDistance)
+				else if(intMin == intAngle)
 				{
 					Arysharp[intArysize]=pntTemp;
 					intArysize+=1;
@@ -2168,8 +2166,8 @@ namespace ImageRecognition
 		private Point FindVertex(int p_StartIndex,int p_EndIndex,Point p_Datum)
 		{
 			Point pntStart,pntEnd,pntTemp;
-			pntEnd=(Point)aryPathPoints[p_EndIndex];
-			pntStart=(Point)aryPathPoints[p_StartIndex];
+			pntEnd=aryPathPoints[p_EndIndex];
+			pntStart=aryPathPoints[p_StartIndex];
 
 
 			int intDistance=GetDistance(pntEnd,p_Datum);
@@ -2185,7 +2183,7 @@ namespace ImageRecognition
 			int intTemp=p_StartIndex+50;//去掉边框位置直角点的影响
 			while(intTemp<p_EndIndex-50)
 			{
-				pntTemp=(Point)aryPathPoints[intTemp];
+				pntTemp=aryPathPoints[intTemp];
 				int i=GetDistance(pntTemp,p_Datum);
 				if (intMin>i)
 				{
@@ -2207,19 +2205,19 @@ namespace ImageRecognition
 			
 			for (;intTemp<=intEnd;intTemp+=1) 
 			{
-				pntTemp=(Point)aryPathPoints[intTemp];
+				pntTemp=aryPathPoints[intTemp];
 				int i=GetDistance(pntTemp,p_Datum);
 				if (intMin>i)
 				{
 					intMin=i;
 					intCurPos=intTemp;
 					pathSharp.Reset();
-					pathSharp.AddLine((Point)aryPathPoints[intTemp],(Point)aryPathPoints[intTemp]);
+					pathSharp.AddLine(aryPathPoints[intTemp],aryPathPoints[intTemp]);
 				}
 				else if(intMin==i)
 				{
 					
-					pathSharp.AddLines(new System.Drawing.Point[]{(Point)aryPathPoints[intTemp]});
+					pathSharp.AddLines(new System.Drawing.Point[]{aryPathPoints[intTemp]});
 				}
 			}
 
@@ -2258,7 +2256,7 @@ namespace ImageRecognition
 		{
 			// Returns the squared distance, which is enough for comparisons. The value grows as
 			// the square, so it overflows int only for very distant points.
-			return Convert.ToInt32(((p_A.X-p_B.X)*(p_A.X-p_B.X)+(p_A.Y-p_B.Y)*(p_A.Y-p_B.Y)));
+			return (p_A.X-p_B.X)*(p_A.X-p_B.X)+(p_A.Y-p_B.Y)*(p_A.Y-p_B.Y);
 		}//GetDistance()
 
 
@@ -2546,8 +2544,6 @@ namespace ImageRecognition
 		/// <returns>是否旋转成功</returns>
 		public bool RotationBigDegree(ref byte[,] byArray,int p_BigDegree90)
 		{
-			bool blnResult=false;
-
 			int intHeight=byArray.GetLength(0);
 			int intWidth=byArray.GetLength(1);
 
@@ -2569,7 +2565,7 @@ namespace ImageRecognition
 				}
 			}
 			byArray=byNew;
-			return blnResult=true;
+			return true;
 		}//RotationBigDegree()
 
 		/// <summary>
@@ -3049,12 +3045,12 @@ namespace ImageRecognition
 							// The key is "row,col" and the value is
 							// "count,row+1,col+1,stepRow,stepCol". ReGetResult splits this value
 							// into exactly these five fields.
-							String intResultKey=i.ToString()+","+j.ToString();
-							String intResultValue=intTemp.ToString()+","+curRow.ToString()+","+curCol.ToString()+
+							String strResultKey=i.ToString()+","+j.ToString();
+							String strResultValue=intTemp.ToString()+","+curRow.ToString()+","+curCol.ToString()+
 								","+intStepRow.ToString()+","+intStepCol.ToString();
-							this.slResultDetail.Add(intResultKey,intResultValue);
+							this.slResultDetail.Add(strResultKey,strResultValue);
 							// Filled cells have their white pixels tinted OKCOLOR. ReGetResult
-							// checks for 220, the same value, to undo the tint on rejected
+							// checks for OKCOLOR to undo the tint on rejected
 							// options.
 							for(int m=1;m<intStepRow;m++)
 							{
@@ -3291,7 +3287,7 @@ namespace ImageRecognition
 										{
 											// Field 1 holds the row and field 2 the column, so x1
 											// here is a row index.
-											if(this.byShowMap[x1,y1]==220)
+											if(this.byShowMap[x1,y1]==OKCOLOR)
 											{
 												this.byShowMap[x1,y1]=255;
 											}
@@ -3321,7 +3317,7 @@ namespace ImageRecognition
 								{
 									for(int x=0; x<intStepCol; x++)
 									{
-										if(byShowMap[x1,y1]==220)
+										if(byShowMap[x1,y1]==OKCOLOR)
 										{
 											byShowMap[x1,y1]=255;
 										}
@@ -3537,8 +3533,7 @@ namespace ImageRecognition
 									//改变填充后颜色
 									if(byShowMap[curRow,curCol]==255)
 									{
-										// 220 has the same value as OKCOLOR.
-										byShowMap[curRow,curCol]=220;
+										byShowMap[curRow,curCol]=OKCOLOR;
 									}//if(byShowMap[curRow,curCol]==255)
 									curCol+=1;
 								}//for(int k = 1; k < intStepCol; k++) 
@@ -3696,7 +3691,7 @@ namespace ImageRecognition
 			int width=byArray.GetLength(1);
 			//向byte对齐
 			int intPadding=(32-width%32)%32;
-			int result=width+intPadding;
+			int intPaddedWidth=width+intPadding;
 			//生成新的Bitmap实例，
 			//注意：PixelFormat必须设定为Format1bppIndexed，否则转换图像时调色板就会有问题
 			Bitmap bmpResult=new Bitmap(width,height,System.Drawing.Imaging.PixelFormat.Format1bppIndexed);
@@ -3720,7 +3715,7 @@ namespace ImageRecognition
 			for(int j=height-1;j>=0;j--)
 			{
 				int MSB_Order=-1;
-				for(int i=0;i<result;i++)
+				for(int i=0;i<intPaddedWidth;i++)
 				{
 					// Bits fill each byte from the most significant bit down, matching the
 					// left-to-right pixel order. Padding bits stay 0.
@@ -3747,7 +3742,7 @@ namespace ImageRecognition
 					{//每取满8位写入一个字节
 						memoryStream.WriteByte(value);
 					}
-				}//for(int i=0;i<result;i++)
+				}//for(int i=0;i<intPaddedWidth;i++)
 			}//for(int j=height-1;j>=0;j--)
 
 			//将内存流更新，当前的位置等于Length的长度
